@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using TabTale;
+using UnityEngine;
+
+#if UNITY_IPHONE
+using UnityEngine.iOS;
+#endif
+
+public class PublishingService : MonoBehaviour 
+{
+    public static PublishingService Instance { get; set; }
+
+    public event Action OnMuteSound;
+    public event Action OnUnmuteSound;
+    public event Action OnSceneTransitionShown;
+    public event Action OnSessionStartShown;
+    public event Action OnSessionStartHidden;
+    public event Action<bool> OnRewardedVideoAvailabilityChanged;
+    public event Action<InAppPurchasableItem, bool> OnPurchaseOrRestoreSucceeded;
+    public event Action<InAppPurchasableItem> OnPurchaseFailed;
+    public event Action OnGameServicesLoginSucceeded;
+    public event Action OnGameServicesLoginFailed;
+    public event Action OnGameServicesLogout;
+    public event Action OnNewSession;
+    public event Action OnRestartGame;
+
+    private Dictionary<string, Action> mLocationManagerCompletionDelegates = new Dictionary<string, Action>();
+    private Action<bool> mRewardedVideoResultDelegate;
+    private bool mAreAdsEnabled = true;
+
+    #region Purchases
+    public void ReportPurchase(string price, string currencyCode, string productId)
+    {}
+
+    public void PurchaseItem(string itemId)
+    {}
+
+    public void RestorePurchases(string itemId)
+    {}
+	#endregion
+
+    #region Ads
+    public bool AreAdsEnabled()
+    {
+        return mAreAdsEnabled;
+    }
+
+
+    #endregion
+
+    #region GPG Login Management
+    public bool IsLoggedInGameServices()
+    {
+        return true;
+    }
+
+    public void LoginGameServices()
+    {
+    }
+
+    public void LogoutGameServices()
+    {
+        if (OnGameServicesLogout != null)
+        {
+            OnGameServicesLogout();
+        }
+    }
+	
+    public void ShowRateUs()
+    {
+        Application.OpenURL("https://play.google.com/store/apps/details?id=" + Application.identifier);
+    }
+
+	public void ShowLeaderboard()
+	{}	
+
+	public void ReportScore(LeaderboardId leaderboardId, long score)
+	{}
+	#endregion
+
+
+    #region Monobehaviour Events
+    void Awake()
+    {
+        if (Instance != null)
+        {
+            DestroyImmediate(this.gameObject);
+            return;
+        }
+
+        DontDestroyOnLoad(this.gameObject);
+
+        Instance = this;
+    }
+
+    #endregion
+
+    #region Publishing Listeners
+    void OnPauseGameMusicEvent(bool isMute)
+    {
+        if (isMute)
+        {
+            if (OnMuteSound != null)
+                OnMuteSound();
+        }
+        else
+        {
+            if (OnUnmuteSound != null)
+                OnUnmuteSound();
+        }
+    }
+
+    void OnRewardedAdDidClosedWithResultEvent(bool isSuccess)
+    {
+        if (mRewardedVideoResultDelegate != null)
+        {
+            mRewardedVideoResultDelegate(isSuccess);
+        }
+
+        mRewardedVideoResultDelegate = null;
+    }
+
+    void OnBillingPurchased(PurchaseIAPResult purchaseIAPResult)
+    {
+        
+    }
+
+    void OnSocialLoggedIn(bool isSuccess)
+    {
+        if (isSuccess)
+        {
+            if (OnGameServicesLoginSucceeded != null)
+                OnGameServicesLoginSucceeded();
+        }
+        else
+        {
+            if (OnGameServicesLoginFailed != null)
+                OnGameServicesLoginFailed();
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StarterPackManager : MonoBehaviour {
+    public const string PrefsStarterPackCloseCounter = "starterPackCloseCounter";
+    public const string PrefsStarterPackPurchased = "purchasedStarterPack";
+
+    public static bool StarterPackShowed;
+
+    public HomeManager homeManager;
+
+    /// <summary>
+    /// If the object starts active it hides itself and skips the rest, so homeManager is only
+    /// resolved on a later Awake.
+    /// </summary>
+    void Awake(){
+        if(this.gameObject.activeSelf){
+            this.gameObject.SetActive(false);
+            return;
+        }
+
+        homeManager = homeManager.GetComponent<HomeManager>();
+
+    }
+
+    public void OnClickCloseButton()
+    {
+        // Only the close button marks the pack as shown; Escape closes without setting this flag.
+        StarterPackShowed = true;
+        Close();
+        
+    }
+
+    private void Close()
+    {
+        // Counter goes up first, so the home button check sees the new count.
+        IncreaseStarterPackCloseCounter();
+        homeManager.CheckStarterPackButton();
+        GameManager.Instance.PanelMngr.CloseStarterPackPanel();
+    }
+
+    void Update()
+    {
+        // Escape only acts when this popup is the topmost one opened.
+        if(Input.GetKeyDown(KeyCode.Escape) && GameManager.Instance.PanelMngr.IsLastOpenedPopup(this.gameObject))
+        {
+            Close();
+        }
+    }
+
+    private void IncreaseStarterPackCloseCounter()
+    {
+        int counter = PlayerPrefs.GetInt(PrefsStarterPackCloseCounter, 0);
+        PlayerPrefs.SetInt(PrefsStarterPackCloseCounter, ++counter);
+    }
+
+    public void OnClickPurchaseButton(){
+
+    }
+}
