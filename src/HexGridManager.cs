@@ -724,7 +724,7 @@ public class HexGridManager : MonoBehaviour {
 		// default boom
 		if (hexGrid[startHexGridPos.x, startHexGridPos.y] != null)
 		{
-			hexGrid[startHexGridPos.x, startHexGridPos.y].GetComponentInChildren<HexBomb>().StartBoom();
+			hexGrid[startHexGridPos.x, startHexGridPos.y].GetComponentInChildren<HexBomb>().StartBoom(hexGrid[startHexGridPos.x, startHexGridPos.y]);
 			hexGrid[startHexGridPos.x, startHexGridPos.y] = null;
 			yield return new WaitForSeconds(0.02f);
 		}

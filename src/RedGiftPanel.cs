@@ -220,7 +220,7 @@ public class RedGiftPanel : MonoBehaviour
         // to pick the payout tier.
         GlobalVariableInfor.RewardCount_Toady++;
 
-        PlayerPrefs.SetInt(GlobalVariableInfor.RewardCount_ToadyKey, GlobalVariableInfor.RewardCount_Toady);
+        PlayerPrefs.SetInt(GlobalVariableInfor.GetCumulativeDays() + GlobalVariableInfor.RewardCount_ToadyKey, GlobalVariableInfor.RewardCount_Toady);
         // Adds the payout to the stored balance; PlayerPrefs keeps it as a float.
         PlayerPrefs.SetFloat(GlobalVariableInfor.P_HaveMoney, (float)redPacketAmount + m_HaveMoney);
 
