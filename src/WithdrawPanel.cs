@@ -58,6 +58,7 @@ public class WithdrawPanel : MonoBehaviour {
         m_TipsObj.SetActive(false);
 
         //默认提现档次额度
+        GlobalVariableInfor.SelectWithdrawId = 0;
         GlobalVariableInfor.WithdrawTargetMoney = m_Amouts[0];
 
         //数据打点-提现页面-打开
