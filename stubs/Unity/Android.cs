@@ -32,13 +32,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { Record(methodName, args ?? new object[0]); }
 
-        public T Call<T>(string methodName, params object[] args) { return Result<T>(Record(methodName, args ?? new object[0])); }
-
-        public void CallStatic(string methodName, params object[] args) { Record(methodName, args ?? new object[0]); }
-
         public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(Record(methodName, args ?? new object[0])); }
-
-        public T GetStatic<T>(string fieldName) { return Result<T>(Record(fieldName, null)); }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

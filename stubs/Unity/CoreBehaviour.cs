@@ -20,7 +20,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled => enabledFlag && owner != null && owner.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -34,18 +33,9 @@ namespace UnityEngine
             return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, co => co.root == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, co => co == routine);
-        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, co => co.methodName == methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, co => true);
 
         // Calls the named method after delay seconds of scaled time (cancelled when destroyed).
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
-        public void CancelInvoke() => Engine.CancelInvokes(this, null);
-        public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
-        public bool IsInvoking() => Engine.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }

@@ -388,9 +388,6 @@ namespace UnityEngine
         internal static void CancelInvokes(MonoBehaviour owner, string method)
             => invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-            => invokes.Exists(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-
         static void RunInvokes()
         {
             foreach (PendingInvoke inv in invokes.ToArray())

@@ -22,7 +22,6 @@ namespace UnityEngine
         internal virtual void SetObjectName(string value) { objectName = value ?? ""; }
 
         public int GetInstanceID() => instanceId;
-        internal int Order => instanceId;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.isDestroyed;
 
@@ -44,19 +43,13 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-            => (T)Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => (T)Cloner.Instantiate(original, null, false, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => (T)Cloner.Instantiate(original, parent, false, position, rotation);
-        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, null, null);
 
         // Takes effect at the end of the frame (or after t seconds of scaled time).
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -77,17 +70,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var found = new List<T>();
-            foreach (GameObject go in Engine.Objects)
-            {
-                if (!go.IsLiveInScene || !go.activeInHierarchy) continue;
-                foreach (Component c in go.components)
-                    if (!c.isDestroyed && c is T t) found.Add(t);
-            }
-            return found.ToArray();
-        }
     }
 
     public sealed class GameObject : Object
@@ -106,20 +88,14 @@ namespace UnityEngine
             Engine.Register(this);
             Engine.Attach(this, new Transform());
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         public Transform transform => transformRef;
-        public GameObject gameObject => this;
         public string tag
         {
             get => tagValue;
             set => tagValue = string.IsNullOrEmpty(value) ? "Untagged" : value;
         }
         public int layer { get; set; }
-        public bool CompareTag(string tag) => tagValue == tag;
 
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy
@@ -175,12 +151,6 @@ namespace UnityEngine
             foreach (Component c in components)
                 if (c is T t) return t;
             return default;
-        }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c)) return c;
-            return null;
         }
         public T[] GetComponents<T>()
         {
@@ -244,20 +214,9 @@ namespace UnityEngine
         {
             if (owner != null) owner.name = value; else base.SetObjectName(value);
         }
-        public string tag
-        {
-            get => owner.tag;
-            set => owner.tag = value;
-        }
-        public bool CompareTag(string tag) => owner.CompareTag(tag);
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
     }
 
@@ -277,12 +236,9 @@ namespace UnityEngine
         readonly string content;
         readonly byte[] data;
 
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { content = text ?? ""; data = System.Text.Encoding.UTF8.GetBytes(content); }
         internal TextAsset(string text, byte[] bytes) { content = text; data = bytes; }
 
         public string text => content;
-        public byte[] bytes => data;
         public override string ToString() => content;
     }
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -68,34 +68,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        // Finds a direct child by name; "a/b" goes down a path.
-        public Transform Find(string n)
-        {
-            Transform current = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in current.children)
-                    if (c.name == part) { next = c; break; }
-                if (next == null) return null;
-                current = next;
-            }
-            return current;
-        }
-
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-        public void SetSiblingIndex(int index)
-        {
-            if (parentT == null) return;
-            List<Transform> list = parentT.children;
-            list.Remove(this);
-            if (index < 0) index = 0;
-            if (index > list.Count) index = list.Count;
-            list.Insert(index, this);
-        }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
         // Walks the children by index at each step, as Unity's enumerator does.
         public IEnumerator GetEnumerator()
         {
@@ -117,11 +89,6 @@ namespace UnityEngine
             get => localScl;
             set => localScl = value;
         }
-        public Vector3 localEulerAngles
-        {
-            get => localRot.eulerAngles;
-            set => localRot = Quaternion.Euler(value);
-        }
 
         public Vector3 position
         {
@@ -140,18 +107,11 @@ namespace UnityEngine
         }
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 forward => rotation * Vector3.forward;
-
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(Vector3 translation, Space relativeTo)
             => position += relativeTo == Space.Self ? rotation * translation : translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
 
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulers);

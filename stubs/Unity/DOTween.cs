@@ -51,8 +51,6 @@ namespace DG.Tweening
         internal bool killed;
 
         internal abstract void Step(float dt);
-
-        public void Kill() { killed = true; }
     }
 
     public class Tweener : Tween
@@ -122,11 +120,6 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             return new Tweener(target, endValue, duration, t => t.localScale, (t, v) => t.localScale = v);
-        }
-
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
         }
 
         // Only y moves; x and z keep whatever they are each frame.

@@ -17,8 +17,7 @@ namespace UnityEngine
         public static TextWriter LogWriter { get; set; }
         internal static TextWriter Log => LogWriter ?? Console.Out;
 
-        // Set by Application.Quit; URLs passed to Application.OpenURL.
-        public static bool QuitRequested { get; set; }
+        // URLs passed to Application.OpenURL.
         public static List<string> OpenedUrls { get; } = new List<string>();
 
         public static string PersistentDataPath
@@ -50,7 +49,6 @@ namespace UnityEngine
             Screen.height = 1920;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             AudioListener.volume = 1f;
-            QuitRequested = false;
             OpenedUrls.Clear();
         }
 

@@ -17,12 +17,8 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
-    public class EventSystem : Behaviour
-    {
-        public static EventSystem current;
-    }
+    public class EventSystem : Behaviour { }
 }

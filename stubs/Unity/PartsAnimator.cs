@@ -23,16 +23,7 @@ namespace UnityEngine
             if (triggerStates != null && triggerStates.TryGetValue(name, out state)) currentState = state;
         }
 
-        // Triggers are used up at once, so there is nothing pending to reset.
-        public void ResetTrigger(string name) { }
-
         public void SetBool(string name, bool value) { bools[name] = value; }
-
-        public bool GetBool(string name)
-        {
-            bool value;
-            return bools.TryGetValue(name, out value) && value;
-        }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {

@@ -20,7 +20,6 @@ namespace UnityEngine
     public class SpaceAttribute : Attribute
     {
         public readonly float height;
-        public SpaceAttribute() { height = 8; }
         public SpaceAttribute(float height) { this.height = height; }
     }
 
@@ -28,8 +27,6 @@ namespace UnityEngine
     public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string menuName { get; set; }
-        public string fileName { get; set; }
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute;
-        public float volume = 1f;
         public bool ignoreListenerVolume;
         public bool isPlaying;
         public bool isPaused;
@@ -27,8 +26,6 @@ namespace UnityEngine
         public void Pause() { if (isPlaying) { isPlaying = false; isPaused = true; } }
 
         public void UnPause() { if (isPaused) { isPlaying = true; isPaused = false; } }
-
-        public void Stop() { isPlaying = false; isPaused = false; }
     }
 
     public class AudioListener : Behaviour

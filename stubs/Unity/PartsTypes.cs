@@ -14,12 +14,8 @@ namespace UnityEngine
     [System.Serializable] // as in Unity: an instantiated copy gets its own padding
     public class RectOffset
     {
-        public int left, right, top, bottom;
+        public int top, bottom;
         public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left; this.right = right; this.top = top; this.bottom = bottom;
-        }
     }
 
     public class Sprite : Object { }
