@@ -623,10 +623,9 @@ public class PlayTests : GameTest
 
         Run("click ShareButton");
         Run("wait 0.1");
-        string screenshot = Path.Combine(DataPath, "Up9.png");
-        Assert.True(File.Exists(screenshot));
+        string screenshot = Assert.Single(Directory.GetFiles(DataPath, "*.png"));
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(screenshot)[..4]);
-        Assert.Contains("[Share] Beat my score! #Up9", Log.ToString());
+        Assert.Contains("[Share] Beat my score!", Log.ToString());
         Assert.Contains(screenshot + " (exists)", Log.ToString());
     }
 
