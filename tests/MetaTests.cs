@@ -152,13 +152,28 @@ public class MetaTests : GameTest
     }
 
     [Fact]
-    public void CashPacket_StoredScoreAlreadyCounted_ShowsNone()
+    public void CashPacket_StoredGameCountsItsPaidPackets_NextHundredPaysOnce()
     {
-        StoreBoardWithOneLastSlot();
-        PlayerPrefs.SetInt(ScoreManager.PrefsLastScore, 150);
+        StoreBoard("3,3,3");
+        PlayerPrefs.SetInt(ScoreManager.PrefsLastScore, 195);
         PlayerPrefs.SetInt("Times", 1);
         LaunchPastTutorial();
         Assert.Null(Find("RedPacketCanvas(Clone)"));
+
+        Run("click WelcomeResumeButton");
+        Run("drag 1.925 -1.59 1.925 2");
+        Run("wait 3");
+        Assert.Equal(204, GameManager.Instance.ScoreMngr.Score);
+        Assert.Single(EngineHost.SceneObjects(), o => o && o.name == "RedPacketCanvas(Clone)");
+        Assert.Equal(2, PlayerPrefs.GetInt("Times"));
+    }
+
+    [Fact]
+    public void CashPacket_NewGameCountsItsPacketsFromNone()
+    {
+        PlayerPrefs.SetInt("Times", 3);
+        LaunchPastTutorial();
+        Assert.Equal(0, PlayerPrefs.GetInt("Times"));
     }
 
     [Fact]
