@@ -358,15 +358,6 @@ public class BoardTests : GameTest
         StoreBoard(nextGroup, cells);
     }
 
-    void Relaunch()
-    {
-        EngineHost.Reset();
-        EngineHost.PersistentDataPath = DataPath;
-        EngineHost.UsePrefsFile(Path.Combine(DataPath, "prefs.txt"));
-        EngineHost.LogWriter = Log;
-        LaunchPastTutorial();
-    }
-
     static void Drop(int column, float wait = 3f)
     {
         Run(string.Format(CultureInfo.InvariantCulture, "drag 1.925 -1.59 {0} 2", column * XStep));
@@ -496,33 +487,6 @@ public class BoardTests : GameTest
         for (int i = 0; i < columnRows.Length; i += 2)
         {
             cells.AddRange(new[] { columnRows[i], columnRows[i + 1], number });
-        }
-        return cells.ToArray();
-    }
-
-    static int[] FullBoardExcept(params int[] empty)
-    {
-        return FullColumnsExcept(0, HexGridManager.column - 1, empty);
-    }
-
-    // Numbers 1 + row % 3 give every pair of neighbours different numbers, so nothing merges.
-    static int[] FullColumnsExcept(int first, int last, params int[] empty)
-    {
-        var cells = new List<int>();
-        for (int column = first; column <= last; column++)
-        {
-            for (int row = 1 - column % 2; row < HexGridManager.row; row += 2)
-            {
-                bool skip = false;
-                for (int i = 0; i < empty.Length; i += 2)
-                {
-                    skip |= empty[i] == column && empty[i + 1] == row;
-                }
-                if (!skip)
-                {
-                    cells.AddRange(new[] { column, row, 1 + row % 3 });
-                }
-            }
         }
         return cells.ToArray();
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -111,6 +112,63 @@ public abstract class GameTest
         }
         PlayerPrefs.SetString(HexGridManager.PrefsHexGridString, string.Join(";", rows));
         PlayerPrefs.SetString(HexGridManager.PrefsHexGroupString, nextGroup);
+    }
+
+    /// <summary>
+    /// Starts the app again on the same preferences and data, as a second run of the same player.
+    /// </summary>
+    protected void Relaunch()
+    {
+        EngineHost.Reset();
+        EngineHost.PersistentDataPath = DataPath;
+        EngineHost.UsePrefsFile(Path.Combine(DataPath, "prefs.txt"));
+        Launch();
+    }
+
+    protected static int[] FullBoardExcept(params int[] empty)
+    {
+        return FullColumnsExcept(0, HexGridManager.column - 1, empty);
+    }
+
+    // Numbers 1 + row % 3 give every pair of neighbours different numbers, so nothing merges.
+    protected static int[] FullColumnsExcept(int first, int last, params int[] empty)
+    {
+        var cells = new List<int>();
+        for (int column = first; column <= last; column++)
+        {
+            for (int row = 1 - column % 2; row < HexGridManager.row; row += 2)
+            {
+                bool skip = false;
+                for (int i = 0; i < empty.Length; i += 2)
+                {
+                    skip |= empty[i] == column && empty[i + 1] == row;
+                }
+                if (!skip)
+                {
+                    cells.AddRange(new[] { column, row, 1 + row % 3 });
+                }
+            }
+        }
+        return cells.ToArray();
+    }
+
+    /// <summary>
+    /// A full board but for a diagonal slot at the bottom, (1,0) (2,1) (3,2), that the next group
+    /// 5-6-5 fills, and (3,0) that no group fits.
+    /// </summary>
+    protected static void StoreBoardWithOneLastSlot()
+    {
+        StoreBoard("5,6,5", FullBoardExcept(1, 0, 2, 1, 3, 2, 3, 0));
+    }
+
+    /// <summary>
+    /// Resumes the stored game and drops the next group into the slot: no group fits after it.
+    /// </summary>
+    protected static void FillTheLastSlot()
+    {
+        Run("click WelcomeResumeButton");
+        Run("drag 1.925 -1.59 1.283 -1.0");
+        Run("wait 2");
     }
 
     protected static int Cell(int column, int row)

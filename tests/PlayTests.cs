@@ -347,7 +347,7 @@ public class PlayTests : GameTest
     {
         PlayToGameOver();
         Run("click StarterPackCloseButton");
-        StoreFullBoard();
+        StoreBoardWithOneLastSlot();
         Relaunch();
 
         FillTheLastSlot();
@@ -648,14 +648,6 @@ public class PlayTests : GameTest
 
     // ---- Helpers
 
-    void Relaunch()
-    {
-        EngineHost.Reset();
-        EngineHost.UsePrefsFile(Path.Combine(DataPath, "prefs.txt"));
-        EngineHost.PersistentDataPath = DataPath;
-        Launch();
-    }
-
     static void ReturningPlayerWithoutBonusDate()
     {
         PlayerPrefs.SetInt(TipController.KeyTipStatus, 3);
@@ -674,56 +666,9 @@ public class PlayTests : GameTest
 
     static void PlayToGameOver()
     {
-        StoreFullBoard();
+        StoreBoardWithOneLastSlot();
         LaunchPastTutorial();
         FillTheLastSlot();
-    }
-
-    // Every cell taken by numbers no neighbour shares, but for a diagonal slot at the bottom that
-    // the next group (5, 6, 5) fills; then no group fits.
-    static void StoreFullBoard()
-    {
-        int[,] board = new int[HexGridManager.column, HexGridManager.row];
-        var cells = new List<int>();
-        for (int c = 0; c < HexGridManager.column; c++)
-        {
-            for (int r = 1 - c % 2; r < HexGridManager.row; r += 2)
-            {
-                if ((c == 1 && r == 0) || (c == 2 && r == 1) || (c == 3 && r == 2) || (c == 3 && r == 0))
-                {
-                    continue;
-                }
-                int n = 1;
-                while (HasNeighbour(board, c, r, n))
-                {
-                    n++;
-                }
-                board[c, r] = n;
-                cells.AddRange(new[] { c, r, n });
-            }
-        }
-        StoreBoard("5,6,5", cells.ToArray());
-    }
-
-    static void FillTheLastSlot()
-    {
-        Run("click WelcomeResumeButton");
-        Run("drag 1.925 -1.59 1.283 -1.0");
-        Run("wait 2");
-    }
-
-    static bool HasNeighbour(int[,] board, int c, int r, int n)
-    {
-        int[] steps = { 0, 2, 0, -2, 1, 1, 1, -1, -1, 1, -1, -1 };
-        for (int i = 0; i < steps.Length; i += 2)
-        {
-            int x = c + steps[i], y = r + steps[i + 1];
-            if (x >= 0 && y >= 0 && x < HexGridManager.column && y < HexGridManager.row && board[x, y] == n)
-            {
-                return true;
-            }
-        }
-        return false;
     }
 
     static void PlaceGroup()
