@@ -157,7 +157,7 @@ public static class Commands
     }
 
     // The board's rows from the top (a number, B for a bomb, . for an empty cell), the next group,
-    // then every Text on screen.
+    // the loading spinner's angle, then every Text on screen.
     static string Show()
     {
         var text = new StringBuilder();
@@ -182,6 +182,11 @@ public static class Commands
                 }
             }
             text.AppendLine();
+        }
+        var spinner = UnityEngine.Object.FindObjectOfType<Loading>();
+        if (spinner != null)
+        {
+            text.AppendLine("Loading: turned to " + spinner.transform.eulerAngles.z.ToString("0", CultureInfo.InvariantCulture) + " degrees");
         }
         foreach (GameObject shown in EngineHost.SceneObjects())
         {

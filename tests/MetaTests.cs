@@ -21,9 +21,11 @@ public class MetaTests : GameTest
         EngineHost.Frame();
         Assert.Equal(BuildSetting.Instance.showCompanyInfo, Find("Copyright").activeSelf);
         Assert.Contains("[Ads] init", Log.ToString());
+        float spinner = Find("Loading").transform.eulerAngles.z;
 
         Run("wait 1.5");
         Assert.Null(Find("GameManager"));
+        Assert.Equal(spinner - 200f * 1.5f, Find("Loading").transform.eulerAngles.z, 1);
 
         Run("wait 0.6");
         Assert.NotNull(Find("GameManager"));

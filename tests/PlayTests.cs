@@ -611,6 +611,23 @@ public class PlayTests : GameTest
         Assert.Equal(Color.black, Find("ScoreText").GetComponent<Text>().color);
     }
 
+    [Fact]
+    public void SkinChosenAtGameOverRepaintsItsButtons()
+    {
+        PlayToGameOver();
+        Run("click HudSkinButton");
+        SkinData skin = Camera.main.GetComponent<SkinManager>().skinDatas[1];
+
+        Assert.Equal(skin.leaderboardButton, Find("LeaderboardButton").GetComponent<Image>().sprite);
+        Assert.Equal(skin.shareButton, Find("ShareButton").GetComponent<Image>().sprite);
+        Assert.Equal(skin.rateButton, Find("RateButton").GetComponent<Image>().sprite);
+        // The panel hides these two before they first wake; shown, they take the chosen skin.
+        Find("ReviveButton").SetActive(true);
+        Find("RetryButton").SetActive(true);
+        Assert.Equal(skin.reviveButton, Find("ReviveButton").GetComponent<Image>().sprite);
+        Assert.Equal(skin.retryButton, Find("RetryButton").GetComponent<Image>().sprite);
+    }
+
     // ---- 18. Leaderboard, rate, share
 
     [Fact]
@@ -731,5 +748,9 @@ public class PlayTests : GameTest
         Assert.Equal(skin.hexGridBgColor, Find("HexGridBg").GetComponent<SpriteRenderer>().color);
         Assert.Equal(skin.bestScoreTextColor, Find("BestScoreText").GetComponent<Text>().color);
         Assert.Equal(skin.skinChangeButton, Find("SkinButton").GetComponent<Image>().sprite);
+        Assert.Equal(skin.playButton, Find("PlayButton").GetComponent<Image>().sprite);
+        Assert.Equal(skin.settingsButton, Find("SettingsButton").GetComponent<Image>().sprite);
+        Assert.Equal(skin.rv25CoinsButton, Find("CoinRVButton").GetComponent<Image>().sprite);
+        Assert.Equal(skin.starterPackButton, Find("StarterPackButton").GetComponent<Image>().sprite);
     }
 }
