@@ -354,6 +354,13 @@ public class RedGiftPanel : MonoBehaviour
 
     private void OnDestroy()
     {
+        // A packet that removed itself at today's cap after a lost game leads back to the main
+        // scene too; a close button has already done so and cleared the flag.
+        if (PlayerPrefs.GetInt("Lose", 0) == 1)
+        {
+            SceneManager.LoadScene("Main");
+            PlayerPrefs.SetInt("Lose", 0);
+        }
     }
 
     /// <summary>

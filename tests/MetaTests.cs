@@ -191,9 +191,28 @@ public class MetaTests : GameTest
         Run("click CloseOpenButton");
 
         FillTheLastSlot();
-        Assert.True(Find("GameOver").activeSelf);
         Assert.Null(Find("RedPacketCanvas(Clone)"));
         Assert.Equal(TodaysCap, Balance, 2);
+        Assert.True(Find("Home").activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Lose"));
+    }
+
+    [Fact]
+    public void CashPacket_AtTodaysCapThePacketPastAHundredVanishesAndPlayGoesOn()
+    {
+        PlayerPrefs.SetFloat(GlobalVariableInfor.P_HaveMoney, TodaysCap);
+        StoreBoard("3,3,3");
+        PlayerPrefs.SetInt(ScoreManager.PrefsLastScore, 195);
+        PlayerPrefs.SetInt("Times", 1);
+        LaunchPastTutorial();
+
+        Run("click WelcomeResumeButton");
+        Run("drag 1.925 -1.59 1.925 2");
+        Run("wait 3");
+        Assert.Equal(2, PlayerPrefs.GetInt("Times"));
+        Assert.Null(Find("RedPacketCanvas(Clone)"));
+        Assert.True(GameManager.Instance.IsPlay());
+        Assert.Equal(204, GameManager.Instance.ScoreMngr.Score);
     }
 
     [Fact]
