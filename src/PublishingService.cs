@@ -28,13 +28,16 @@ public class PublishingService : MonoBehaviour
     private Dictionary<string, Action> mLocationManagerCompletionDelegates = new Dictionary<string, Action>();
     private Action<bool> mRewardedVideoResultDelegate;
     private bool mAreAdsEnabled = true;
+    private PublisherSdk mSdk;
 
     #region Purchases
     public void ReportPurchase(string price, string currencyCode, string productId)
     {}
 
     public void PurchaseItem(string itemId)
-    {}
+    {
+        mSdk.Purchase(itemId);
+    }
 
     public void RestorePurchases(string itemId)
     {}
@@ -52,15 +55,17 @@ public class PublishingService : MonoBehaviour
     #region GPG Login Management
     public bool IsLoggedInGameServices()
     {
-        return true;
+        return mSdk.IsSignedIn;
     }
 
     public void LoginGameServices()
     {
+        mSdk.SignIn();
     }
 
     public void LogoutGameServices()
     {
+        mSdk.SignOut();
         if (OnGameServicesLogout != null)
         {
             OnGameServicesLogout();
@@ -73,7 +78,9 @@ public class PublishingService : MonoBehaviour
     }
 
 	public void ShowLeaderboard()
-	{}	
+	{
+		mSdk.ShowLeaderboard();
+	}
 
 	public void ReportScore(LeaderboardId leaderboardId, long score)
 	{}
@@ -92,6 +99,9 @@ public class PublishingService : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
 
         Instance = this;
+        mSdk = new PublisherSdk();
+        mSdk.SocialLoggedIn += OnSocialLoggedIn;
+        mSdk.BillingPurchased += OnBillingPurchased;
     }
 
     #endregion
@@ -123,7 +133,16 @@ public class PublishingService : MonoBehaviour
 
     void OnBillingPurchased(PurchaseIAPResult purchaseIAPResult)
     {
-        
+        if (purchaseIAPResult.result == PurchaseIAPResultCode.Success && purchaseIAPResult.error == BillerErrors.NO_ERROR)
+        {
+            if (OnPurchaseOrRestoreSucceeded != null)
+                OnPurchaseOrRestoreSucceeded(purchaseIAPResult.purchasedItem, false);
+        }
+        else
+        {
+            if (OnPurchaseFailed != null)
+                OnPurchaseFailed(purchaseIAPResult.purchasedItem);
+        }
     }
 
     void OnSocialLoggedIn(bool isSuccess)

@@ -1,13 +1,17 @@
+using TabTale;
 using UnityEngine;
 using UnityEngine.UI;
 
 public class StarterPackManager : MonoBehaviour {
     public const string PrefsStarterPackCloseCounter = "starterPackCloseCounter";
     public const string PrefsStarterPackPurchased = "purchasedStarterPack";
+    public const string StarterPackItemId = "starterpack";
 
     public static bool StarterPackShowed;
 
     public HomeManager homeManager;
+    public int coinAmount;
+    public int undoAmount;
 
     /// <summary>
     /// If the object starts active it hides itself and skips the rest, so homeManager is only
@@ -21,6 +25,14 @@ public class StarterPackManager : MonoBehaviour {
 
         homeManager = homeManager.GetComponent<HomeManager>();
 
+    }
+
+    void OnEnable(){
+        PublishingService.Instance.OnPurchaseOrRestoreSucceeded += OnPurchaseSucceeded;
+    }
+
+    void OnDisable(){
+        PublishingService.Instance.OnPurchaseOrRestoreSucceeded -= OnPurchaseSucceeded;
     }
 
     public void OnClickCloseButton()
@@ -55,6 +67,16 @@ public class StarterPackManager : MonoBehaviour {
     }
 
     public void OnClickPurchaseButton(){
+        PublishingService.Instance.PurchaseItem(StarterPackItemId);
+    }
 
+    void OnPurchaseSucceeded(InAppPurchasableItem item, bool isRestored){
+        if(item.id != StarterPackItemId){
+            return;
+        }
+        PlayerPrefs.SetInt(PrefsStarterPackPurchased, 1);
+        homeManager.coinManager.Coin += coinAmount;
+        PlayerPrefs.SetInt(UndoController.PrefsUndoQty, PlayerPrefs.GetInt(UndoController.PrefsUndoQty, 0) + undoAmount);
+        Close();
     }
 }

@@ -27,6 +27,7 @@ public abstract class GameTest
         EngineHost.UsePrefsFile(Path.Combine(DataPath, "prefs.txt"));
         EngineHost.LogWriter = Log;
         ADInterface.VideoWatched = true;
+        TabTale.PublisherSdk.PaysPurchases = false;
         Commands.Quit = false;
     }
 

@@ -358,6 +358,31 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void StarterPackBuy_UnpaidGivesNothing_PaidGivesThePackAndDropsTheOffer()
+    {
+        PlayToGameOver();
+        int coins = Coins;
+        int undos = UndoController.UndoQty();
+
+        Run("click StarterPackBuyButton");
+        Assert.Contains("[Billing] " + StarterPackManager.StarterPackItemId + ": refused, unpaid", Log.ToString());
+        Assert.True(Shown("StarterPack"));
+        Assert.Equal(coins, Coins);
+        Assert.Equal(undos, UndoController.UndoQty());
+
+        TabTale.PublisherSdk.PaysPurchases = true;
+        Run("click StarterPackBuyButton");
+        Assert.False(Shown("StarterPack"));
+        Assert.Equal(coins + 500, Coins);
+        Assert.Equal(undos + 5, UndoController.UndoQty());
+
+        Relaunch();
+        Assert.True(Shown("Home"));
+        Assert.False(Shown("StarterPackButton"));
+        Assert.False(Shown("StarterPack"));
+    }
+
+    [Fact]
     public void StarterPackButtonGoneOnceTheOfferHasRunOut()
     {
         DontDestroyOnloadObject.GameCount = 1;
@@ -549,14 +574,19 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void GameServicesButtonWarnsOffline()
+    public void GameServicesButtonSignsInAndOut_WarnsOffline()
     {
         LaunchPastTutorial();
         Run("click SettingsButton");
+        Assert.Equal("SignIn", Find("GpgsButton").GetComponent<Image>().sprite.name);
 
         Run("click GpgsButton");
         Assert.False(Shown("Warning"));
         Assert.Equal("SignOut", Find("GpgsButton").GetComponent<Image>().sprite.name);
+        Assert.Contains("[GameServices] signed in", Log.ToString());
+        Run("click GpgsButton");
+        Assert.Equal("SignIn", Find("GpgsButton").GetComponent<Image>().sprite.name);
+        Assert.Contains("[GameServices] signed out", Log.ToString());
 
         Run("offline");
         Run("click GpgsButton");
@@ -631,9 +661,11 @@ public class PlayTests : GameTest
     // ---- 18. Leaderboard, rate, share
 
     [Fact]
-    public void GameOverRateOpensTheStoreAndShareSendsAScreenshot()
+    public void GameOverLeaderboardReachesGameServices_RateOpensTheStore_ShareSendsAScreenshot()
     {
         PlayToGameOver();
+        Run("click LeaderboardButton");
+        Assert.Contains("[GameServices] leaderboard", Log.ToString());
 
         Run("click RateButton");
         Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=" + Application.identifier }, EngineHost.OpenedUrls);
