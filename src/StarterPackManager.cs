@@ -76,7 +76,7 @@ public class StarterPackManager : MonoBehaviour {
         }
         PlayerPrefs.SetInt(PrefsStarterPackPurchased, 1);
         homeManager.coinManager.Coin += coinAmount;
-        PlayerPrefs.SetInt(UndoController.PrefsUndoQty, PlayerPrefs.GetInt(UndoController.PrefsUndoQty, 0) + undoAmount);
+        PlayerPrefs.SetInt(UndoController.PrefsUndoQty, UndoController.UndoQty() + undoAmount);
         Close();
     }
 }

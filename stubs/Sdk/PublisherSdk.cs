@@ -36,9 +36,8 @@ namespace TabTale
         public void Purchase(string itemId)
         {
             Debug.Log("[Billing] " + itemId + (PaysPurchases ? ": paid" : ": refused, unpaid"));
-            BillingPurchased?.Invoke(PaysPurchases
-                ? new PurchaseIAPResult(new InAppPurchasableItem { id = itemId })
-                : new PurchaseIAPResult(new InAppPurchasableItem { id = itemId }, PurchaseIAPResultCode.Failed, BillerErrors.UNKNOWN_ERROR));
+            var item = new InAppPurchasableItem { id = itemId };
+            BillingPurchased?.Invoke(PaysPurchases ? new PurchaseIAPResult(item) : new PurchaseIAPResult(item, PurchaseIAPResultCode.Failed, BillerErrors.UNKNOWN_ERROR));
         }
     }
 }
