@@ -42,11 +42,11 @@ public class RedPacketRainPanel : MonoBehaviour
 
     private void OnEnable()
     {
-        // Increments the stored open count. The second ++ also turns the task flag on when the
-        // value read was 0, meaning this is the first opening.
+        // Increments the stored open count and turns the task flag on when the saved count
+        // reaches 2, meaning this is the day's second opening.
         int numbers = GlobalVariableInfor.GetOpenRedPacketRainNumber();
         PlayerPrefs.SetInt(GlobalVariableInfor.OpenRedPacketRainNumber, ++numbers);
-        if (++numbers == 2)
+        if (numbers == 2)
         {
             GlobalVariableInfor.isTaskRevive = true;
         }

@@ -37,7 +37,7 @@ public class StarterPackManager : MonoBehaviour {
 
     public void OnClickCloseButton()
     {
-        // Only the close button marks the pack as shown; Escape closes without setting this flag.
+        // Marks the pack as shown; Escape does the same through this button.
         StarterPackShowed = true;
         Close();
         
@@ -56,7 +56,7 @@ public class StarterPackManager : MonoBehaviour {
         // Escape only acts when this popup is the topmost one opened.
         if(Input.GetKeyDown(KeyCode.Escape) && GameManager.Instance.PanelMngr.IsLastOpenedPopup(this.gameObject))
         {
-            Close();
+            OnClickCloseButton();
         }
     }
 

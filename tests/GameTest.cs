@@ -28,6 +28,7 @@ public abstract class GameTest
         EngineHost.LogWriter = Log;
         ADInterface.VideoWatched = true;
         TabTale.PublisherSdk.PaysPurchases = false;
+        StarterPackManager.StarterPackShowed = false;
         Commands.Quit = false;
     }
 

@@ -232,7 +232,6 @@ public class MetaTests : GameTest
     [Fact]
     public void Rain_AfterVideo_CountsDown_PaysACentPerCatch_ThenCoolsDown()
     {
-        PlayerPrefs.SetInt(GlobalVariableInfor.OpenRedPacketRainNumber, 1);
         PlayerPrefs.SetInt("1" + GlobalVariableInfor.RefreshTask, 1);
         LaunchPastTutorial();
         Run("click PlayButton");
@@ -266,17 +265,27 @@ public class MetaTests : GameTest
     }
 
     [Fact]
-    public void Rain_FirstRoundOfTheDayPaysTheTwentyToThirtyCentTaskPacketInstead()
+    public void Rain_SecondRoundOfTheDayPaysTheTwentyToThirtyCentTaskPacketInstead()
     {
         PlayerPrefs.SetInt(GlobalVariableInfor.OpenRedPacketRainNumber, 3);
         LaunchPastTutorial();
         Run("click PlayButton");
-        Run("click RedGiftRainButton");
-        Run("wait 4.6");
-        Run("click RedPacket");
-        Run("wait 9.5");
-        Assert.Equal(1, PlayerPrefs.GetInt(GlobalVariableInfor.OpenRedPacketRainNumber));
-        Assert.InRange(Balance, 0.2f, 0.3f);
+        for (int round = 1; round <= 2; round++)
+        {
+            PlayerPrefs.SetString(GlobalVariableInfor.CoolingTime, DateTime.Now.AddSeconds(-61).ToString());
+            Run("wait 0.1");
+            Run("click RedGiftRainButton");
+            Run("wait 4.6");
+            Run("click RedPacket");
+            Run("wait 9.5");
+            Assert.Equal(round, PlayerPrefs.GetInt(GlobalVariableInfor.OpenRedPacketRainNumber));
+            Run("click CloseOpenButton");
+            if (round == 1)
+            {
+                Assert.Equal(0.01f, Balance, 3);
+            }
+        }
+        Assert.InRange(Balance, 0.21f, 0.31f);
     }
 
     [Fact]

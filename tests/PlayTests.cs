@@ -343,6 +343,20 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void StarterPackBackKeyAtGameOverLeavesTheOfferClosedAtHome()
+    {
+        PlayToGameOver();
+        Run("key escape");
+        Assert.False(Shown("StarterPack"));
+
+        Run("click TapToContinueButton");
+        Run("click CloseCashButton");
+        Assert.True(Shown("Home"));
+        Assert.False(Shown("StarterPack"));
+        Assert.True(Shown("StarterPackButton"));
+    }
+
+    [Fact]
     public void StarterPackNotOfferedAfterALaterGameOver()
     {
         PlayToGameOver();
