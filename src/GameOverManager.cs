@@ -152,6 +152,7 @@ public class GameOverManager : MonoBehaviour
 
     public void OnClickRemoveAds()
     {
+        PublishingService.Instance.PurchaseItem(PublishingService.RemoveAdsItemId);
     }
 
     public void OnClickLeaderboardButton()

@@ -156,5 +156,6 @@ public class HomeManager : MonoBehaviour
 
     public void OnClickRemoveAds()
     {
+        PublishingService.Instance.PurchaseItem(PublishingService.RemoveAdsItemId);
     }
 }

@@ -10,6 +10,8 @@ using UnityEngine.iOS;
 public class PublishingService : MonoBehaviour 
 {
     public static PublishingService Instance { get; set; }
+    public const string RemoveAdsItemId = "removeads";
+    private const string PrefsAreAdsEnabled = "areAdsEnabled";
 
     public event Action OnMuteSound;
     public event Action OnUnmuteSound;
@@ -99,6 +101,7 @@ public class PublishingService : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
 
         Instance = this;
+        mAreAdsEnabled = PlayerPrefs.GetInt(PrefsAreAdsEnabled, 1) == 1;
         mSdk = new PublisherSdk();
         mSdk.SocialLoggedIn += OnSocialLoggedIn;
         mSdk.BillingPurchased += OnBillingPurchased;
@@ -135,6 +138,11 @@ public class PublishingService : MonoBehaviour
     {
         if (purchaseIAPResult.result == PurchaseIAPResultCode.Success && purchaseIAPResult.error == BillerErrors.NO_ERROR)
         {
+            if (purchaseIAPResult.purchasedItem.id == RemoveAdsItemId)
+            {
+                mAreAdsEnabled = false;
+                PlayerPrefs.SetInt(PrefsAreAdsEnabled, 0);
+            }
             if (OnPurchaseOrRestoreSucceeded != null)
                 OnPurchaseOrRestoreSucceeded(purchaseIAPResult.purchasedItem, false);
         }

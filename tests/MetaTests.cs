@@ -418,6 +418,27 @@ public class MetaTests : GameTest
         Assert.Equal("6 1.8 0 940 510 64 200 -1.7 380", Fit(1125, 2436));
     }
 
+    [Fact]
+    public void ScreenFit_RemoveAds_UnpaidChangesNothing_PaidDropsTheBannerRoomFromTheNextLaunch()
+    {
+        EngineHost.SetScreen(1080, 1920);
+        LaunchPastTutorial();
+        Run("click NoAdsButton");
+        Assert.Contains("[Billing] " + PublishingService.RemoveAdsItemId + ": refused, unpaid", Log.ToString());
+        Assert.True(PublishingService.Instance.AreAdsEnabled());
+
+        StoreBoardWithOneLastSlot();
+        Relaunch();
+        FillTheLastSlot();
+        TabTale.PublisherSdk.PaysPurchases = true;
+        Run("click NoAdsButton");
+        Assert.False(PublishingService.Instance.AreAdsEnabled());
+
+        Relaunch();
+        Run("click PlayButton");
+        Assert.Equal(320f, Rect("Footer").y);
+    }
+
     // Camera size and y, canvas match, HUD header and footer y, home padding top and bottom,
     // rotator y, game-over bottom buttons y.
     string Fit(int width, int height)
