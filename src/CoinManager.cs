@@ -67,7 +67,7 @@ public class CoinManager : MonoBehaviour
     public void RefreshText()
     {
         foreach (var text in coinTexts)
-            text.text = PlayerPrefs.GetInt(CoinKey, 0).ToString();
+            text.text = Coin.ToString();
     }
 
 }

@@ -55,10 +55,10 @@ public class ConnectionManager : MonoBehaviour
     
     public void RemoveNextHexGroupConnection(GameObject nextHexGroup)
     {
-        // Destroys child index 2 of the preview group only when it has more than two children.
-        if(nextHexGroup.transform.childCount > 2)
+        // Destroys every link of the preview group: the children after its first two.
+        for(int i = 2; i < nextHexGroup.transform.childCount; i++)
         {
-            Destroy(nextHexGroup.transform.GetChild(2).gameObject);
+            Destroy(nextHexGroup.transform.GetChild(i).gameObject);
         }
     }
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 public class Countdown : MonoBehaviour {
 
@@ -37,16 +38,16 @@ public class Countdown : MonoBehaviour {
         if (DontDestroyOnloadObject.GameCount > 0)
         {
             // The saved end time keeps the offer deadline across restarts. Save and parse both use
-            // the current culture's default format.
+            // the invariant culture, so a change of device language or region reads it the same.
             if (PlayerPrefs.HasKey("starterPackEndTime"))
             {
-                endTime = DateTime.Parse(PlayerPrefs.GetString("starterPackEndTime"));
+                endTime = DateTime.Parse(PlayerPrefs.GetString("starterPackEndTime"), CultureInfo.InvariantCulture);
             }
             else
             {
                 // On first use the offer ends two days after startTime.
                 endTime = startTime.AddDays(2);
-                PlayerPrefs.SetString("starterPackEndTime", endTime.ToString());
+                PlayerPrefs.SetString("starterPackEndTime", endTime.ToString(CultureInfo.InvariantCulture));
             }
         }
         return endTime - DateTime.UtcNow;

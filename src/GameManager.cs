@@ -46,9 +46,8 @@ public class GameManager : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(PlayerPrefs.GetString(HexGridManager.PrefsHexGridString)))
         {
-            // An unfinished game was stored: it comes back behind the welcome-back panel, with
-            // the red packets it has already paid counted.
-            ScoreMngr.times = PlayerPrefs.GetInt("Times", 0);
+            // An unfinished game was stored: it comes back behind the welcome-back panel; the
+            // score counts the red packets it has already paid from "Times".
             ScoreMngr.Score = ScoreMngr.LastScore;
             hexGridManager.RestoreHexGrid();
             StartPlay();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Text;
 using System.Collections.Concurrent;
 
@@ -59,9 +60,9 @@ public class GlobalVariableInfor
     /// <returns></returns>
     public static string GetRecordTime()
     {
-        // When no time has been saved, returns the default DateTime formatted with the current
-        // culture.
-        return PlayerPrefs.GetString(CoolingTime, new DateTime().ToString());
+        // When no time has been saved, returns the default DateTime formatted with the invariant
+        // culture, as the saved times are.
+        return PlayerPrefs.GetString(CoolingTime, new DateTime().ToString(CultureInfo.InvariantCulture));
     }
 
 
@@ -180,7 +181,7 @@ public class GlobalVariableInfor
     public static string GetFirstGameTime()
     {
         // Uses the same default as GetRecordTime when no first-play time has been saved.
-        return PlayerPrefs.GetString(GlobalVariableInfor.FirstGameTime, new DateTime().ToString());
+        return PlayerPrefs.GetString(GlobalVariableInfor.FirstGameTime, new DateTime().ToString(CultureInfo.InvariantCulture));
     }
 
 

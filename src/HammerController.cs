@@ -112,15 +112,18 @@ public class HammerController : MonoBehaviour
                         Vector2.Distance(hexGridManager.hexGrid[c, r].position,mousePosition) < 0.27f)
                     {
                         // Coins are taken only if the player can pay; otherwise the hit uses the
-                        // balance from the ad.
+                        // balance from the ad, which a paid hit keeps.
                         if (coinManager.Coin >= price)
                         {
                             coinManager.Coin -= price;
                         }
+                        else
+                        {
+                            hammerBalance = 0;
+                        }
 
                         hammerHitAnin.SetTrigger("Hit");
-                        hammerBalance = 0;
-                        if (numberOfHammer.activeSelf)
+                        if (hammerBalance == 0)
                         {
                             numberOfHammer.SetActive(false);
                         }

@@ -696,12 +696,12 @@ public class HexGridManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns the first bomb tile, scanning from the highest row index and left to right; row 0 is
-	/// never checked.
+	/// Returns the first bomb tile, scanning from the highest row index down to row 0 and left to
+	/// right.
 	/// </summary>
 	HexGridPos GetBoomPos() //오른쪽 아래 쪽부터 찾기
 	{
-		for (int row = HexGridManager.row - 1; row > 0; row--)
+		for (int row = HexGridManager.row - 1; row >= 0; row--)
 		{
 			for (int col = 0; col < column; col++)
 			{

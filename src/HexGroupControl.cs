@@ -263,7 +263,7 @@ public class HexGroupControl : MonoBehaviour
                 }
 
                 float dist = hexGroup.hexs.transform.position.y - hexGroup.orderedChildren[i].position.y;
-                if (row + yDist > defaultRow + dist)
+                if (row * 0.3705f + yDist > defaultRow * 0.3705f + dist)
                 {
                     row = defaultRow;
                     yDist = hexGroup.hexs.transform.position.y - hexGroup.orderedChildren[i].position.y;

@@ -31,7 +31,10 @@ public struct LeaderboardId
     /// <returns>The identifier.</returns>
     public String GetId()
     {
-        // Returns the Android id on every platform.
+#if UNITY_IPHONE
+        return mIosId;
+#else
         return mAndroidId;
+#endif
     }
 }

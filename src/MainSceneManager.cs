@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -130,7 +131,7 @@ public class MainSceneManager : MonoBehaviour
     /// </summary>
     private void DisplayRedPointForRain()
     {
-        recordDate = Convert.ToDateTime(GlobalVariableInfor.GetRecordTime());
+        recordDate = Convert.ToDateTime(GlobalVariableInfor.GetRecordTime(), CultureInfo.InvariantCulture);
         span = DateTime.Now - recordDate;
         // Rounded to two decimals, so 1.004 minutes counts as 1.00 and is not yet past a 1-minute
         // cooldown.

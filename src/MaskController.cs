@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Splash-scene controller. It waits about two seconds, refreshes the saved daily counters when the
@@ -76,9 +77,9 @@ public class MaskController : MonoBehaviour
         if (!PlayerPrefs.HasKey(GlobalVariableInfor.FirstGameTime))
         {
             // On first run, today's date becomes the start of the cycle.
-            PlayerPrefs.SetString(GlobalVariableInfor.FirstGameTime, System.DateTime.Today.ToString());
+            PlayerPrefs.SetString(GlobalVariableInfor.FirstGameTime, System.DateTime.Today.ToString(CultureInfo.InvariantCulture));
         }
-        firstGameTime = Convert.ToDateTime(GlobalVariableInfor.GetFirstGameTime());
+        firstGameTime = Convert.ToDateTime(GlobalVariableInfor.GetFirstGameTime(), CultureInfo.InvariantCulture);
 
         //断签处理：当前时间大于首次登录时间的天数——已经复活的天数
         span = DateTime.Now - firstGameTime;
@@ -90,7 +91,7 @@ public class MaskController : MonoBehaviour
         // days becomes 3.
         if (days > revivedCount)
         {
-            PlayerPrefs.SetString(GlobalVariableInfor.FirstGameTime, firstGameTime.AddDays(days - revivedCount).ToString());
+            PlayerPrefs.SetString(GlobalVariableInfor.FirstGameTime, firstGameTime.AddDays(days - revivedCount).ToString(CultureInfo.InvariantCulture));
             days = revivedCount;
         }
         //2.2断签后，在处理金币领取的天数

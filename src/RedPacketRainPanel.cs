@@ -149,9 +149,9 @@ public class RedPacketRainPanel : MonoBehaviour
 
     private void OnDisable()
     {
-        // Saved with the current culture's date format; MainSceneManager parses it back with
-        // Convert.ToDateTime.
-        PlayerPrefs.SetString(GlobalVariableInfor.CoolingTime, System.DateTime.Now.ToString());
+        // Saved in the invariant culture's date format; MainSceneManager parses it back with
+        // Convert.ToDateTime in the same culture.
+        PlayerPrefs.SetString(GlobalVariableInfor.CoolingTime, System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
     #endregion

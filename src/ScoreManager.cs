@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 public class ScoreManager : MonoBehaviour {
 	public const string PrefsBestScore = "best_score";
@@ -54,7 +55,7 @@ public class ScoreManager : MonoBehaviour {
 
 		// With no stored date the fallback is 48 hours back, older than the window, so the stored
 		// 24-hour best is ignored and counts as zero.
-		DateTime best24Date = DateTime.Parse(PlayerPrefs.GetString(PrefsBestScore24Date, now.AddHours(-48).ToString()));
+		DateTime best24Date = DateTime.Parse(PlayerPrefs.GetString(PrefsBestScore24Date, now.AddHours(-48).ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 		// A best set within the last 24 hours must be beaten; an older one is dropped, so any
 		// score above zero replaces it.
 		if(best24Date >= twentyFourHoursAgo) {
@@ -63,12 +64,16 @@ public class ScoreManager : MonoBehaviour {
 
 		if(score > best24Score) {
 			PlayerPrefs.SetInt(PrefsBestScore24, score);
-			PlayerPrefs.SetString(PrefsBestScore24Date, now.ToString());
+			PlayerPrefs.SetString(PrefsBestScore24Date, now.ToString(CultureInfo.InvariantCulture));
 		}
 	}
 
 	public int GetBestScore24() {
-		// Falls back to the all-time best when no 24-hour best has ever been stored.
+		// Falls back to the all-time best when no 24-hour best has ever been stored; one stored more
+		// than 24 hours ago has expired and counts as zero, as in StoreBestScore24.
+		if(PlayerPrefs.HasKey(PrefsBestScore24Date) && DateTime.Parse(PlayerPrefs.GetString(PrefsBestScore24Date), CultureInfo.InvariantCulture) < DateTime.Now.AddHours(-24)) {
+			return 0;
+		}
 		return PlayerPrefs.GetInt(PrefsBestScore24, GetBestScore());
 	}
 
@@ -82,7 +87,7 @@ public class ScoreManager : MonoBehaviour {
         // score of 300 gives diff 100 and fires.
         int diff = score - 100 * TimesShowRed;
         if(diff >=100){
-            PlayerPrefs.SetInt("Times",++times);
+            PlayerPrefs.SetInt("Times",++TimesShowRed);
 			ShowHongBao ();
         }
 	}

@@ -70,25 +70,25 @@ public class SkinImage : SkinBehaviour {
 		case ImageType.PauseButton:
 			// PauseButton and UndoPrice take the gameplay text colour, not a button colour.
 			GetComponent<Image>().color = SkinManager.Instance.SelectedSkinData.gameplayTextColor;
-			break;
+			return;
 		case ImageType.GamePlayButton:
 			GetComponent<Image>().color = SkinManager.Instance.SelectedSkinData.gameplayButtonColor;
-			break;
+			return;
 		case ImageType.UndoPrice:
 			GetComponent<Image>().color = SkinManager.Instance.SelectedSkinData.gameplayTextColor;
-			break;
+			return;
 		case ImageType.StarterPackButton:
 			GetComponent<Image>().sprite = SkinManager.Instance.SelectedSkinData.starterPackButton;
 			break;
 		case ImageType.HomePanel:
 			GetComponent<Image>().color = SkinManager.Instance.SelectedSkinData.baseColor;
-			break;
+			return;
 		case ImageType.GameOverPanel:
 			GetComponent<Image>().color = SkinManager.Instance.SelectedSkinData.gameOverColor;
-			break;
+			return;
 		case ImageType.HammerAnim:
 			GetComponent<Image>().color = SkinManager.Instance.SelectedSkinData.hammerAnimColor;
-			break;
+			return;
 		case ImageType.ReviveButton:
 			GetComponent<Image>().sprite = SkinManager.Instance.SelectedSkinData.reviveButton;
 			break;
@@ -118,10 +118,11 @@ public class SkinImage : SkinBehaviour {
 			break;
 		case ImageType.PowerUpQtyBg:
 			GetComponent<Image>().color = SkinManager.Instance.SelectedSkinData.powerUpQtyBgColor;
-			break;
+			return;
 		}
 
-		// Runs for colour-only types too, so each Image is resized to its sprite's native size.
+		// Colour-only types return above and keep their layout; sprite types take the sprite's
+		// native size.
 		GetComponent<Image>().SetNativeSize();
 	}
 }

@@ -59,6 +59,7 @@ public class SocialManager : MonoBehaviour
         screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         screenTexture.Apply();
         File.WriteAllBytes(screentshotPath, screenTexture.EncodeToPNG());
+        Destroy(screenTexture);
 
         string shareText = "Beat my score! #Up9";
 

@@ -122,6 +122,7 @@ public class TrashController : MonoBehaviour {
 
     void AddOnceTrashCallBack(bool result) {
         if (result) {
+            GameManager.Instance.IsPowerUpAble = false;
             TrashForRV = false;
             numberOfTrash.SetActive(true);
             GetNextHexGroup().GetComponent<HexGroupControl>().enabled = false;
@@ -252,12 +253,14 @@ public class TrashController : MonoBehaviour {
             GameObject obj3 = Instantiate(hexGridManager.hexPrefabs[
             color - 1], tmpNextHexGroup.transform.GetChild(0).GetChild(2).transform);
             obj3.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(2).transform);
+            obj3.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
             // Only this four-hex group has a fourth slot to fill.
             if (tmpNextHexGroup.name == "HexGroup4(Clone)")
             {
                 GameObject obj4 = Instantiate(hexGridManager.hexPrefabs[
                 color - 1], tmpNextHexGroup.transform.GetChild(0).GetChild(3).transform);
                 obj4.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(3).transform);
+                obj4.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
             }
         }
 

@@ -15,8 +15,8 @@ public class UndoController : MonoBehaviour
     public const string PrefsUndoQty = "undo";
 
     /// <summary>
-    /// This is static, so it survives scene reloads and the saved snapshot is read from PlayerPrefs
-    /// at most once per app run.
+    /// This is static, as the snapshot is, so both survive scene reloads and the saved snapshot is
+    /// read from PlayerPrefs at most once per app run.
     /// </summary>
     public static bool Restored;
 
@@ -32,9 +32,9 @@ public class UndoController : MonoBehaviour
     /// Indexed [row 0..6, column 0..15]. A value of 0 marks an empty cell, and Undo never
     /// instantiates those cells.
     /// </summary>
-    int[,] savedHexGrid = new int[7, 16];
+    static int[,] savedHexGrid = new int[7, 16];
 
-    HexGroupStore savedNextHexGroup = new HexGroupStore();
+    static HexGroupStore savedNextHexGroup = new HexGroupStore();
 
     CoinManager coinManager;
 

@@ -30,6 +30,7 @@ public abstract class GameTest
         TabTale.PublisherSdk.PaysPurchases = false;
         StarterPackManager.StarterPackShowed = false;
         Commands.Quit = false;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     /// <summary>

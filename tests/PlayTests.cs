@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -107,8 +108,7 @@ public class PlayTests : GameTest
         GameObject refill = Grid.nextHexGroup;
         Assert.True(thrown == null);
         Assert.True(refill != null);
-        Assert.Equal(3, GroupNumbers()[0]);
-        Assert.Equal(3, GroupNumbers()[1]);
+        Assert.All(GroupNumbers(), number => Assert.Equal(3, number));
         Assert.Equal(Scenes.RotatorPosition, refill.transform.position);
         Assert.Equal(3, Cell(0, 15));
         Assert.Equal(30, Coins);
@@ -169,6 +169,31 @@ public class PlayTests : GameTest
         Assert.Equal(placed, GroupNumbers());
         Assert.Equal(0, UndoController.UndoQty());
         Assert.False(Interactable("UndoButton"));
+    }
+
+    [Fact]
+    public void UndoAfterTheSceneReloadsBringsBackTheLastTurnOfTheStoredGame()
+    {
+        // A snapshot from an earlier run is read once at launch.
+        PlayerPrefs.SetString(UndoController.PrefsSavedHexGrid, string.Join(";", Enumerable.Repeat(string.Join(",", new int[16]), 7)));
+        PlayerPrefs.SetString(UndoController.PrefsSavedHexGroup, "HexGroup3(Clone);1,2,1");
+        PlayerPrefs.SetInt(UndoController.PrefsUndoQty, 1);
+        LaunchPastTutorial();
+        Run("click PlayButton");
+        PlaceGroup();
+        int[,] board = Board();
+        PlaceGroup();
+        Run("pause");
+        Run("resume");
+        GameManager.Instance.Restart();
+        Run("wait 3");
+        Run("click WelcomeResumeButton");
+
+        Run("click UndoButton");
+        Run("wait 1");
+
+        Assert.Equal(board, Board());
+        Assert.True(GameManager.Instance.IsPowerUpAble);
     }
 
     [Fact]
@@ -326,6 +351,7 @@ public class PlayTests : GameTest
     [Fact]
     public void StarterPackOfferedAfterTheFirstGameOverThenKeptAsAHomeButton()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         PlayToGameOver();
         Assert.True(Shown("GameOver"));
         Assert.True(Shown("StarterPack"));
@@ -335,6 +361,8 @@ public class PlayTests : GameTest
         Assert.False(Shown("StarterPack"));
         Assert.Equal(1, PlayerPrefs.GetInt(StarterPackManager.PrefsStarterPackCloseCounter));
 
+        // The phone's region changes before the next launch: the offer's deadline reads the same.
+        CultureInfo.CurrentCulture = new CultureInfo("en-GB");
         Relaunch();
         Assert.True(Shown("Home"));
         Assert.False(Shown("StarterPack"));
