@@ -141,7 +141,7 @@ public class ConnectionManager : MonoBehaviour
 		// The board uses doubled coordinates. Even columns visit odd rows and odd columns even
 		// rows; for example, column 0 visits 1, 3 … 15. Each cell checks only forward neighbours,
 		// so every pair is tested once.
-		for(int i = 0; i < 7; i++)
+		for(int i = 0; i < HexGridManager.column; i++)
 		{
 			int num = 0;
 
@@ -150,7 +150,7 @@ public class ConnectionManager : MonoBehaviour
 				num = 1;
 			}
 
-			for(int j = num; j < 16; j += 2)
+			for(int j = num; j < HexGridManager.row; j += 2)
 			{
 				HexGridPos pos0 = new HexGridPos(i, j);
 

@@ -9,7 +9,7 @@ public class HammerController : MonoBehaviour
     private const string PrefsHammerPrice = "HammerPrice";
     private const int DefaultPrice = 20; 
 
-    private int price = 20;
+    private int price = DefaultPrice;
 
     /// <summary>
     /// Static, so it is shared by all instances and lasts until the app is restarted; one
@@ -104,9 +104,9 @@ public class HammerController : MonoBehaviour
             bool hasHit = false;
             // Scans the 7 by 16 grid; a tap counts as a hit within 0.27 world units of a tile
             // centre.
-            for (int c = 0; c < 7; c++)
+            for (int c = 0; c < HexGridManager.column; c++)
             {
-                for (int r = 0; r < 16; r++)
+                for (int r = 0; r < HexGridManager.row; r++)
                 {
                     if (hexGridManager.hexGrid[c, r] != null &&
                         Vector2.Distance(hexGridManager.hexGrid[c, r].position,mousePosition) < 0.27f)
@@ -155,9 +155,9 @@ public class HammerController : MonoBehaviour
     {
         // Power-ups stay blocked during selection until a hit or Unclick restores them.
         GameManager.Instance.IsPowerUpAble = false;
-        for (int c = 0; c < 7; c++)
+        for (int c = 0; c < HexGridManager.column; c++)
         {
-            for (int r = 0; r < 16; r++)
+            for (int r = 0; r < HexGridManager.row; r++)
             {
                 if (hexGridManager.hexGrid[c, r] != null)
                 {

@@ -741,7 +741,7 @@ public class HexGridManager : MonoBehaviour {
 			endR = startHexGridPos.y;
 		}
 
-		int totalBombScore = 10;
+		int totalBombScore = HexBomb.bombScore;
 
 		while(leftC >= 0 || rightC <= column - 1)
 		{
@@ -754,7 +754,7 @@ public class HexGridManager : MonoBehaviour {
 					boom.transform.position = GetPosition(new HexGridPos(leftC, row));
 					boom.transform.localScale = Vector3.zero;
 					boom.GetComponent<HexBomb>().StartBoom(hexGrid[leftC, row]);
-					totalBombScore += 10;
+					totalBombScore += HexBomb.bombScore;
 				}
 
 				if (IsHexGridPosCorrect(rightC, row))
@@ -764,7 +764,7 @@ public class HexGridManager : MonoBehaviour {
 					boom.transform.position = GetPosition(new HexGridPos(rightC, row));
 					boom.transform.localScale = Vector3.zero;
 					boom.GetComponent<HexBomb>().StartBoom(hexGrid[rightC, row]);
-					totalBombScore += 10;
+					totalBombScore += HexBomb.bombScore;
 				}
 				yield return new WaitForSeconds(0.02f);
 			}

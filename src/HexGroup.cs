@@ -283,8 +283,8 @@ public class HexGroup : MonoBehaviour
     {
         // Clears this group's old cells before writing new ones, so a group that moves leaves no
         // stale entries.
-        for (int i = 0; i < 16; i++)
-            for (int j = 0; j < 7; j++)
+        for (int i = 0; i < HexGridManager.row; i++)
+            for (int j = 0; j < HexGridManager.column; j++)
                 if (hexGridManager.hexGrid[j, i] != null && hexGridManager.hexGrid[j, i].parent == hexs.transform)
                     hexGridManager.hexGrid[j, i] = null;
 
@@ -299,9 +299,9 @@ public class HexGroup : MonoBehaviour
     public HexGridPos GetNearestHexGridPosition(Vector2 v)
     {
         // Grid spacing: columns every 0.64173 units, rows every 0.3705 units.
-        int x = Mathf.RoundToInt(v.x / 0.64173f);
-        float ny = v.y / 0.3705f;
-        int y = Mathf.RoundToInt(v.y / 0.3705f);
+        int x = Mathf.RoundToInt(v.x / HexGridManager.xStep);
+        float ny = v.y / HexGridManager.yStepHalf;
+        int y = Mathf.RoundToInt(v.y / HexGridManager.yStepHalf);
         // Valid cells have x and y of opposite parity. If both match, y moves to the neighbouring
         // row nearer the raw value. For example, x=2, ny=3.7 rounds to 4 and is pushed to 3.
         if ((x % 2 == 0 && y % 2 == 0) ||
@@ -346,7 +346,7 @@ public class HexGroup : MonoBehaviour
         hexGridPos.y += GetDistY();
         // Turns grid coordinates back into world space with the same spacing as
         // GetNearestHexGridPosition.
-        return new Vector3(hexGridPos.x * 0.64173f, hexGridPos.y * 0.3705f, 0);
+        return new Vector3(hexGridPos.x * HexGridManager.xStep, hexGridPos.y * HexGridManager.yStepHalf, 0);
     }
 
     bool IsValidHexGridPosByGroup()

@@ -221,15 +221,15 @@ public class HexGroupControl : MonoBehaviour
 
     public float GetFilledRowCount()
     {
-        for (int i = 0; i < 16; i++)
+        for (int i = 0; i < HexGridManager.row; i++)
         {
-            for (int j = 0; j < 7; j++)
+            for (int j = 0; j < HexGridManager.column; j++)
             {
                 if (hexGridManager.hexGrid[j, i] != null)
                 {
                     // Row 0 is the top. The first occupied row i means 16 − i rows are filled, and
                     // an empty grid gives 0.
-                    return 16 - i;
+                    return HexGridManager.row - i;
                 }
             }
         }
@@ -247,12 +247,12 @@ public class HexGroupControl : MonoBehaviour
         List<int> defaultXs = new List<int>();
         for (int i = 0; i < hexGroup.orderedChildren.Count; i++)
         {
-            int x = Mathf.RoundToInt(hexGroup.orderedChildren[i].position.x / 0.64173f);
+            int x = Mathf.RoundToInt(hexGroup.orderedChildren[i].position.x / HexGridManager.xStep);
             if (!defaultXs.Contains(x))
             {
                 defaultXs.Add(x);
                 int defaultRow = hexGridManager.GetStartRowByColumn(x);
-                for (int j = 0; j < 16; j++)
+                for (int j = 0; j < HexGridManager.row; j++)
                 {
                     if (hexGridManager.hexGrid[x, j] != null)
                     {
@@ -263,13 +263,13 @@ public class HexGroupControl : MonoBehaviour
                 }
 
                 float dist = hexGroup.hexs.transform.position.y - hexGroup.orderedChildren[i].position.y;
-                if (row * 0.3705f + yDist > defaultRow * 0.3705f + dist)
+                if (row * HexGridManager.yStepHalf + yDist > defaultRow * HexGridManager.yStepHalf + dist)
                 {
                     row = defaultRow;
                     yDist = hexGroup.hexs.transform.position.y - hexGroup.orderedChildren[i].position.y;
                 }
             }
         }
-        return maxHexY - (16 - row - 1) * 0.3705f + yDist;
+        return maxHexY - (HexGridManager.row - row - 1) * HexGridManager.yStepHalf + yDist;
     }
 }

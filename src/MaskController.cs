@@ -114,7 +114,7 @@ public class MaskController : MonoBehaviour
         GlobalVariableInfor.Days = GlobalVariableInfor.GetCumulativeDays();
 
         //3.初始化的当前选中的天数
-        GlobalVariableInfor.DefaultSelectDays = GlobalVariableInfor.Days >= 7 ? 7 : GlobalVariableInfor.Days;
+        GlobalVariableInfor.DefaultSelectDays = GlobalVariableInfor.Days >= GlobalVariableInfor.MaxDaysOfCycle ? GlobalVariableInfor.MaxDaysOfCycle : GlobalVariableInfor.Days;
 
         GlobalVariableInfor.RewardCount_Toady = GlobalVariableInfor.GetRewardCountOfDays();
         GlobalVariableInfor.LTs_Count = GlobalVariableInfor.GetLTsOrSTsCount(GlobalVariableInfor.LTs_CountKey);

@@ -79,7 +79,7 @@ public class ShadowsController : MonoBehaviour {
 				row -= 2;
 			}
 
-			hexShadow.transform.position = new Vector3(column * 0.64173f, row * 0.3705f, 0);
+			hexShadow.transform.position = new Vector3(column * HexGridManager.xStep, row * HexGridManager.yStepHalf, 0);
 			int offsetY = 0;
 			for(int j=0; j<hexShadows.Length; j++) {
 				if(hexShadow != hexShadows[j] && hexShadows[j].GetComponent<HexShadow>().IsPlaced == true) {
@@ -89,7 +89,7 @@ public class ShadowsController : MonoBehaviour {
 				}
 			}
 			// Each earlier shadow in the same column pushes this one a step of 0.741 lower.
-			hexShadow.transform.position -= new Vector3(0, offsetY*0.741f, 0);
+			hexShadow.transform.position -= new Vector3(0, offsetY*HexGridManager.yStep, 0);
 		}
 		// Clears the placed flags so the next call can use every shadow again.
 		ResetPlaced();

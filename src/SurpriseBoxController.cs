@@ -42,7 +42,7 @@ public class SurpriseBoxController : MonoBehaviour
         // 37% gives 30% and a rise of 42 units.
         float positionY = (int)GetFillPercent(score) / 10 * 10 / 100f * maxPositionY;
         // Mask rises from -140 to 0 as the box fills while the active box drops from 140 to 0.
-        mask.anchoredPosition = new Vector3(mask.anchoredPosition.x, -140f + positionY);
+        mask.anchoredPosition = new Vector3(mask.anchoredPosition.x, -maxPositionY + positionY);
         surpriseBoxActive.anchoredPosition = new Vector3(surpriseBoxActive.anchoredPosition.x, (maxPositionY - positionY));
 
         if (positionY >= maxPositionY)

@@ -29,7 +29,7 @@ public class TrashController : MonoBehaviour {
     private HexGridManager hexGridManager;
     private Vector2 targetScale = new Vector2(0.05f, 0.05f);
     private GameObject trashAnim;
-    private int price = 20;
+    private int price = DefaultPrice;
     PanelManager panelManager;
 
     private Vector2 trashPosition;
@@ -288,7 +288,7 @@ public class TrashController : MonoBehaviour {
     {
         // Scans the column from row 0 and places the group two rows before the first filled cell.
         // An empty column gives row 15.
-        for (int row = 0; row < 16; row++)
+        for (int row = 0; row < HexGridManager.row; row++)
         {
             if (hexGridManager.hexGrid[patternAndColumn.column, row] != null)
                 return new HexGridPos(patternAndColumn.column, row - 2);

@@ -32,7 +32,7 @@ public class UndoController : MonoBehaviour
     /// Indexed [row 0..6, column 0..15]. A value of 0 marks an empty cell, and Undo never
     /// instantiates those cells.
     /// </summary>
-    static int[,] savedHexGrid = new int[7, 16];
+    static int[,] savedHexGrid = new int[HexGridManager.column, HexGridManager.row];
 
     static HexGroupStore savedNextHexGroup = new HexGroupStore();
 
@@ -205,9 +205,9 @@ public class UndoController : MonoBehaviour
     {
         var stringHexGrid = string.Empty;
         // store last turn board
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < HexGridManager.column; i++)
         {
-            for (int j = 0; j < 16; j++)
+            for (int j = 0; j < HexGridManager.row; j++)
             {
                 if (hexGrid[i, j] != null)
                 {
@@ -309,9 +309,9 @@ public class UndoController : MonoBehaviour
         }
 
         // restore last turn board
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < HexGridManager.column; i++)
         {
-            for (int j = 0; j < 16; j++)
+            for (int j = 0; j < HexGridManager.row; j++)
             {
                 if (savedHexGrid[i, j] > 0)
                 {
