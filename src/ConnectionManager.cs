@@ -31,7 +31,7 @@ public class ConnectionManager : MonoBehaviour
 	public void RemoveConnection(int instanceId)
 	{
 		int length = connections.Count;
-		bool getIn = false;
+		bool isRemoved = false;
 
 		for(int i = 0; i < length; i++)
 		{
@@ -41,13 +41,13 @@ public class ConnectionManager : MonoBehaviour
 				{
 					Destroy(connections[i]);
 					connections.RemoveAt(i);
-					getIn = true;
+					isRemoved = true;
 					break;
 				}
 			}
 		}
 
-		if(getIn)
+		if(isRemoved)
 		{
 			RemoveConnection(instanceId);
 		}
@@ -143,14 +143,14 @@ public class ConnectionManager : MonoBehaviour
 		// so every pair is tested once.
 		for(int i = 0; i < HexGridManager.column; i++)
 		{
-			int num = 0;
+			int startRow = 0;
 
 			if(i % 2 == 0)
 			{
-				num = 1;
+				startRow = 1;
 			}
 
-			for(int j = num; j < HexGridManager.row; j += 2)
+			for(int j = startRow; j < HexGridManager.row; j += 2)
 			{
 				HexGridPos pos0 = new HexGridPos(i, j);
 

@@ -10,14 +10,14 @@ public class DailyDate : MonoBehaviour
         return DateTime.ParseExact(PlayerPrefs.GetString("lastDailyBonusDate"), "M/dd/yyyy", CultureInfo.InvariantCulture);
     }
 
-    int DateRanges()
+    int DaysSinceLastPlayed()
     {
-        var dt = DateTime.UtcNow;
+        var today = DateTime.UtcNow;
         // Formatting and parsing back drops the time of day, so the result counts whole UTC
         // calendar days. For example, last 3/01 and now 3/02 00:10 gives 1.
-        dt = DateTime.ParseExact(dt.ToString("M/dd/yyyy", CultureInfo.InvariantCulture), "M/dd/yyyy", CultureInfo.InvariantCulture);
+        today = DateTime.ParseExact(today.ToString("M/dd/yyyy", CultureInfo.InvariantCulture), "M/dd/yyyy", CultureInfo.InvariantCulture);
 
-        TimeSpan t = dt - GetLastPlayedDate();
+        TimeSpan t = today - GetLastPlayedDate();
         return t.Days;
     }
 
@@ -31,7 +31,7 @@ public class DailyDate : MonoBehaviour
     /// </summary>
     public bool CheckRangeOfDates()
     {
-        if (!PlayerPrefs.HasKey("lastDailyBonusDate") ||  DateRanges() > 0)
+        if (!PlayerPrefs.HasKey("lastDailyBonusDate") ||  DaysSinceLastPlayed() > 0)
         {
             SetDate();
             // Random.Range with integer bounds excludes the maximum, so this gives 0 or 1.

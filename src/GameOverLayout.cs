@@ -12,29 +12,29 @@ public class GameOverLayout : MonoBehaviour
     {
         // Only y is changed; buttons sit higher when ads are enabled and higher again on iPhone X
         // screens, while x keeps its scene value.
-        Vector2 bottonButtonsPos = bottomButtons.anchoredPosition;
+        Vector2 bottomButtonsPos = bottomButtons.anchoredPosition;
         if (PublishingService.Instance.AreAdsEnabled())
         {
             if (CameraSizeControl.IsIPhoneX())
             {
-                bottonButtonsPos.y = 380;
+                bottomButtonsPos.y = 380;
             }
             else
             {
-                bottonButtonsPos.y = 300;
+                bottomButtonsPos.y = 300;
             }
         }
         else
         {
             if (CameraSizeControl.IsIPhoneX())
             {
-                bottonButtonsPos.y = 360;
+                bottomButtonsPos.y = 360;
             }
             else
             {
-                bottonButtonsPos.y = 240;
+                bottomButtonsPos.y = 240;
             }
         }
-            bottomButtons.anchoredPosition = bottonButtonsPos;
+            bottomButtons.anchoredPosition = bottomButtonsPos;
     }
 }

@@ -44,7 +44,7 @@ public class GameOverManager : MonoBehaviour
 
         // Counts the score label up from 0; time rises by 2 per second, so it reaches the full
         // score after about half a second.
-        StartCoroutine(counterSt());
+        StartCoroutine(CountUpScore());
 
         // Only a strictly higher score is stored, so a tie keeps the existing best.
         if (scoreManager.Score > scoreManager.GetBestScore())
@@ -170,7 +170,7 @@ public class GameOverManager : MonoBehaviour
         socialManager.Rate();
     }
 
-    private IEnumerator counterSt()
+    private IEnumerator CountUpScore()
     {
         float time = 0;
         while (time < 1)

@@ -34,9 +34,9 @@ public class GlobalVariableInfor
     /// <summary>
     /// A missing key reads as 0.
     /// </summary>
-    public static int GetCardCountInfor(string infor)
+    public static int GetCardCountInfor(string key)
     {
-        return PlayerPrefs.GetInt(infor);
+        return PlayerPrefs.GetInt(key);
     }
     /// <summary>
     /// 判断有没有完成任务 转化AdK提示
@@ -711,16 +711,16 @@ public class GlobalVariableInfor
     public static readonly string PrizewinnersNameId = "PrizewinnersSpriteId";
 
 
-    public static int GetPrizeWinnerSpriteId(int spriteId)
+    public static int GetPrizeWinnerSpriteId(int slot)
     {
         // Returns -1 when no sprite id has been saved for this slot.
-        return PlayerPrefs.GetInt(PrizewinnersSpriteId + spriteId, -1);
+        return PlayerPrefs.GetInt(PrizewinnersSpriteId + slot, -1);
     }
 
-    public static int GetPrizeWinnerNameId(int nameId)
+    public static int GetPrizeWinnerNameId(int slot)
     {
         // Returns -1 when no name id has been saved for this slot.
-        return PlayerPrefs.GetInt(PrizewinnersNameId + nameId, -1);
+        return PlayerPrefs.GetInt(PrizewinnersNameId + slot, -1);
     }
 
     #region 实物碎片

@@ -114,7 +114,7 @@ public class Hex : MonoBehaviour
             hex9Bomb.transform.localScale = Vector3.zero;
             hex9Bomb.transform.position = Vector3.zero;
             hex9Bomb.transform.localPosition = Vector3.zero;
-            StartCoroutine(Apppear(hex9Bomb.transform));
+            StartCoroutine(Appear(hex9Bomb.transform));
 
         }
         else
@@ -126,10 +126,10 @@ public class Hex : MonoBehaviour
             hex.transform.localScale = Vector3.zero;
             hex.transform.position = Vector3.zero;
             hex.transform.localPosition = Vector3.zero;
-            StartCoroutine(Apppear(hex.transform));
+            StartCoroutine(Appear(hex.transform));
         }
     }
-    IEnumerator Apppear(Transform hex)
+    IEnumerator Appear(Transform hex)
     {
         float t = 0;
         Vector3 startScale = hex.localScale;

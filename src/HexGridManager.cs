@@ -511,17 +511,17 @@ public class HexGridManager : MonoBehaviour {
 		while(hexPosList[0].y == hexPosList[i].y) //y 가 같은 상황에서
 		{
 			int gap = Mathf.FloorToInt(Mathf.Abs(hexPosList[0].x - hexPosList[i].x) / 2); //gap 차이가 0,1,2일때 x방향
-			int nombax = hexPosList[0].x + gap;
-			int lombax = hexPosList[i].x - gap;
+			int leftLimitX = hexPosList[0].x + gap;
+			int rightLimitX = hexPosList[i].x - gap;
 			int readyForMergeCountLeft = 0;
 			int readyForMergeCountRight = 0;
 			for (int j = 0; j < hexPosList.Count; j++)
 			{
-				if (hexPosList[j].x < nombax) 
+				if (hexPosList[j].x < leftLimitX) 
 				{
 					readyForMergeCountLeft++;
 				}
-				else if (hexPosList[j].x > lombax)
+				else if (hexPosList[j].x > rightLimitX)
 				{
 					readyForMergeCountRight++;
 				}

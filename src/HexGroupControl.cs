@@ -178,45 +178,45 @@ public class HexGroupControl : MonoBehaviour
 
     float GetSpaceY()
     {
-        float minTop = hexGroup.hexs.transform.position.y;
+        float lowestY = hexGroup.hexs.transform.position.y;
         foreach (Transform child in hexGroup.hexs.transform)
         {
-            if (minTop > child.position.y)
+            if (lowestY > child.position.y)
             {
-                minTop = child.position.y;
+                lowestY = child.position.y;
             }
         }
         // The distance from the pivot down to the lowest child, plus a one-unit margin, so the
         // finger does not hide the tiles.
-        return Mathf.Abs(hexGroup.hexs.transform.position.y - minTop) + 1;
+        return Mathf.Abs(hexGroup.hexs.transform.position.y - lowestY) + 1;
     }
 
     float GetMinX()
     {
-        float minTop = hexGroup.hexs.transform.position.x;
+        float leftmostX = hexGroup.hexs.transform.position.x;
         foreach (Transform child in hexGroup.hexs.transform)
         {
-            if (minTop > child.position.x)
+            if (leftmostX > child.position.x)
             {
-                minTop = child.position.x;
+                leftmostX = child.position.x;
             }
         }
-        return Mathf.Abs(hexGroup.hexs.transform.position.x - minTop);
+        return Mathf.Abs(hexGroup.hexs.transform.position.x - leftmostX);
     }
 
     float GetMaxX()
     {
-        float minTop = hexGroup.hexs.transform.position.x;
+        float rightmostX = hexGroup.hexs.transform.position.x;
         foreach (Transform child in hexGroup.hexs.transform)
         {
-            if (minTop < child.position.x)
+            if (rightmostX < child.position.x)
             {
-                minTop = child.position.x;
+                rightmostX = child.position.x;
             }
         }
         // 3.85038 is the rightmost column's x (6 × 0.64173). The right-hand overhang is subtracted
         // from it.
-        return 3.85038f - Mathf.Abs(minTop - hexGroup.hexs.transform.position.x);
+        return 3.85038f - Mathf.Abs(rightmostX - hexGroup.hexs.transform.position.x);
     }
 
     public float GetFilledRowCount()

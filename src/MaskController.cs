@@ -19,7 +19,7 @@ public class MaskController : MonoBehaviour
     private int UnloginDays;
     private int revivedCount = 0;
     private bool isCanRevive;
-    private bool isAleadyRevive;
+    private bool isAlreadyRevive;
     private bool isLogin;
     private bool isRefresh;
 
@@ -44,7 +44,7 @@ public class MaskController : MonoBehaviour
         {
             // The check-in, reward and income values in GlobalVariableInfor are only loaded when
             // this setting is on.
-            UpdateSaveInfor1();
+            UpdateSaveInfor();
         }
         yield return new WaitForSeconds(1f);
         HideMask();
@@ -58,15 +58,15 @@ public class MaskController : MonoBehaviour
     /// <summary>
     /// 更新本地数据
     /// </summary>
-    void UpdateSaveInfor1()
+    void UpdateSaveInfor()
     {
         //1.判断复活了几天了
         for (int i = 0; i < GlobalVariableInfor.MaxDaysOfCycle; i++)
         {
             // Counts days whose revive award was already taken and is no longer claimable.
             isCanRevive = GlobalVariableInfor.IsGetAwardOfAllDays(i + 1);
-            isAleadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(i + 1);
-            if (isAleadyRevive && (!isCanRevive))
+            isAlreadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(i + 1);
+            if (isAlreadyRevive && (!isCanRevive))
             {
                 revivedCount++;
             }
@@ -98,9 +98,9 @@ public class MaskController : MonoBehaviour
         for (int i = 0; i < GlobalVariableInfor.MaxDaysOfCycle; i++)
         {
             isCanRevive = GlobalVariableInfor.IsGetAwardOfAllDays(i + 1);
-            isAleadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(i + 1);
+            isAlreadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(i + 1);
             // Only days up to days + 1 qualify. For example, days = 3 makes days 1 to 4 eligible.
-            if (isCanRevive && (!isAleadyRevive) && ((days + 1) >= (i + 1)))
+            if (isCanRevive && (!isAlreadyRevive) && ((days + 1) >= (i + 1)))
             {
                 GlobalVariableInfor.CanReviveAwardCount++;
             }
@@ -122,12 +122,12 @@ public class MaskController : MonoBehaviour
         GC.Collect();
 
         //处理每日刷新的任务
-        UpdateSaveInfor2();
+        RefreshDailyInfor();
     }
     /// <summary>
     /// 处理每日需要刷新的数据
     /// </summary>
-    void UpdateSaveInfor2()
+    void RefreshDailyInfor()
     {
         //处理"今天重置玩法消耗的钻石数量的字段"
         GlobalVariableInfor.ResetLotteryCount = GlobalVariableInfor.GetResetLotteryCountOfTodays();
@@ -156,20 +156,20 @@ public class MaskController : MonoBehaviour
 
         if (GlobalVariableInfor.GetIsRefreshIncomeInfor())
         {
-            // Float Random.Range includes both ends. The int ranges exclude the maximum: test4 is
-            // 10 to 19, wait is 1 to 3 and todayInit is 97 to 99.
-            double test = UnityEngine.Random.Range(10000f, 20000f);
-            double test2 = UnityEngine.Random.Range(50000f, 80000f);
+            // Float Random.Range includes both ends. The int ranges exclude the maximum:
+            // totalCountByBonus is 10 to 19, wait is 1 to 3 and todayInit is 97 to 99.
+            double yesterdayIncomeByAd = UnityEngine.Random.Range(10000f, 20000f);
+            double historyIncome = UnityEngine.Random.Range(50000f, 80000f);
 
-            PlayerPrefs.SetFloat(GlobalVariableInfor.YesterdayIncomeAdKey, (float)test);
-            PlayerPrefs.SetFloat(GlobalVariableInfor.HistoryIncomeKey, (float)test2);
+            PlayerPrefs.SetFloat(GlobalVariableInfor.YesterdayIncomeAdKey, (float)yesterdayIncomeByAd);
+            PlayerPrefs.SetFloat(GlobalVariableInfor.HistoryIncomeKey, (float)historyIncome);
 
-            double test3 = UnityEngine.Random.Range(100f, 300f);
-            PlayerPrefs.SetFloat(GlobalVariableInfor.YesterdayIncomeByBonusKey, (float)test3);
-            int test4 = UnityEngine.Random.Range(10, 20);
+            double yesterdayIncomeByBonus = UnityEngine.Random.Range(100f, 300f);
+            PlayerPrefs.SetFloat(GlobalVariableInfor.YesterdayIncomeByBonusKey, (float)yesterdayIncomeByBonus);
+            int totalCountByBonus = UnityEngine.Random.Range(10, 20);
             int wait = UnityEngine.Random.Range(1, 4);
             int todayInit = 100 - wait;
-            PlayerPrefs.SetInt(GlobalVariableInfor.TotalCountByBonusKey, test4);
+            PlayerPrefs.SetInt(GlobalVariableInfor.TotalCountByBonusKey, totalCountByBonus);
             PlayerPrefs.SetInt(GlobalVariableInfor.TodayInitByBonusKey, wait);
             PlayerPrefs.SetInt(GlobalVariableInfor.TodayInitForWaitByBonusKey, todayInit);
         }

@@ -33,18 +33,18 @@ public class PrizeCardController : MonoBehaviour
     }
     public IEnumerator MoveToUndo()
     {
-        Vector2 finalPosition1 = new Vector2(400, -450);
-        Vector2 finalPosition2 = new Vector2(-350, 900);
+        Vector2 undoPosition = new Vector2(400, -450);
+        Vector2 coinPosition = new Vector2(-350, 900);
         Vector2 finalPosition = new Vector2(0, 0);
         // If both cards are active, the undo target wins. If neither is active, the card goes to
         // the origin.
         if (cardCoin.activeSelf)
         {
-            finalPosition = finalPosition2;
+            finalPosition = coinPosition;
         }
         if (cardUndo.activeSelf)
         {
-            finalPosition = finalPosition1;
+            finalPosition = undoPosition;
         }
 
         // The popup closes 0.2 s in, while the flight is still running.

@@ -27,7 +27,7 @@ public class RedGiftPanel : MonoBehaviour
     [SerializeField] private Text m_TipsForOpened;
     [SerializeField] private Button m_CloseButtonOfOpen;
 
-    private bool result;
+    private bool isGetRewardOfNew;
     private float deltaCash;
     private GameObject curObj;
 
@@ -98,7 +98,7 @@ public class RedGiftPanel : MonoBehaviour
 
         // Run in Awake so the targets and daily limits are already set when Start picks which
         // panel to show.
-        GetToadyInfor();
+        GetTodayInfor();
 
     }
 
@@ -125,8 +125,8 @@ public class RedGiftPanel : MonoBehaviour
     /// </summary>
     private void JudgeDisplayNewOrCashRedPacket()
     {
-        result = GlobalVariableInfor.JudgeIsGetRewardOfNew();
-        if (result)
+        isGetRewardOfNew = GlobalVariableInfor.JudgeIsGetRewardOfNew();
+        if (isGetRewardOfNew)
         {
             ShowWhichPanel(false, true, false);
             // Remaining amount the player must earn to reach the current withdrawal target.
@@ -155,7 +155,7 @@ public class RedGiftPanel : MonoBehaviour
     /// <summary>
     /// 获取当天累计信息
     /// </summary>
-    void GetToadyInfor()
+    void GetTodayInfor()
     {
         GlobalVariableInfor.Days = GlobalVariableInfor.GetCumulativeDays();
         m_CumulativeDays = GlobalVariableInfor.GetCumulativeDays();
@@ -196,8 +196,8 @@ public class RedGiftPanel : MonoBehaviour
     /// </summary>
     void CalculateGetMoney()
     {
-        result = GlobalVariableInfor.JudgeIsGetRewardOfNew();
-        if (!result)
+        isGetRewardOfNew = GlobalVariableInfor.JudgeIsGetRewardOfNew();
+        if (!isGetRewardOfNew)
         {
             // Marked as claimed before the amount is shown, so the new-player packet is paid only
             // once.
@@ -366,14 +366,14 @@ public class RedGiftPanel : MonoBehaviour
     /// <summary>
     /// 控制打开界面的状态
     /// </summary>
-    /// <param name="result1"></param>
-    /// <param name="result2"></param>
-    /// <param name="result3"></param>
-    void ShowWhichPanel(bool result1, bool result2, bool result3)
+    /// <param name="showNew"></param>
+    /// <param name="showCash"></param>
+    /// <param name="showOpened"></param>
+    void ShowWhichPanel(bool showNew, bool showCash, bool showOpened)
     {
-        m_RedPacketForNew.SetActive(result1);
-        m_RedPacketForCash.SetActive(result2);
-        m_OpenedRedPacket.SetActive(result3);
+        m_RedPacketForNew.SetActive(showNew);
+        m_RedPacketForCash.SetActive(showCash);
+        m_OpenedRedPacket.SetActive(showOpened);
     }
     #endregion
 }

@@ -29,7 +29,7 @@ public class RedPacketRainPanel : MonoBehaviour
     [SerializeField] private GameObject m_RedpacketPrefab;
 
     private bool startGame;
-    private float recordGameCooltime;
+    private float fullGameTime;
     private GameObject initPrefab;
 
     #endregion
@@ -37,7 +37,7 @@ public class RedPacketRainPanel : MonoBehaviour
     #region Unity周期函数
     private void Awake()
     {
-        recordGameCooltime = m_GameTime;
+        fullGameTime = m_GameTime;
     }
 
     private void OnEnable()
@@ -52,7 +52,7 @@ public class RedPacketRainPanel : MonoBehaviour
         }
 
         // Restores the full round length for each new round.
-        m_GameTime = recordGameCooltime;
+        m_GameTime = fullGameTime;
 
         StartCoroutine(StartGame());
     }
@@ -88,14 +88,14 @@ public class RedPacketRainPanel : MonoBehaviour
 
         startGame = true;
 
-        StartCoroutine(InitGenarateRedPacket());
+        StartCoroutine(InitGenerateRedPacket());
     }
 
     /// <summary>
     /// Spawns a packet every m_InitSpanTime seconds, at a random x within ±153 and a fixed y of 67,
     /// for as long as the panel is active.
     /// </summary>
-    IEnumerator InitGenarateRedPacket()
+    IEnumerator InitGenerateRedPacket()
     {
 
         while (true)

@@ -102,10 +102,10 @@ public class ScoreManager : MonoBehaviour {
 		if(BuildSetting.Instance.showRedGift){
 
 				Instantiate(Resources.Load<GameObject>("WangZuanBan/RedPacketCanvas"));
-                int lastCompeteRedPacket = GlobalVariableInfor.GetCompleteRedPacketCount();
-                PlayerPrefs.SetInt(GlobalVariableInfor.CompleteRedPacketCount, ++lastCompeteRedPacket);
-                int getMaxCompleteRedPacketCount = GlobalVariableInfor.GetCompleteNumber();
-                PlayerPrefs.SetInt(GlobalVariableInfor.CompleteNumberKey, ++getMaxCompleteRedPacketCount);
+                int completeRedPacketCount = GlobalVariableInfor.GetCompleteRedPacketCount();
+                PlayerPrefs.SetInt(GlobalVariableInfor.CompleteRedPacketCount, ++completeRedPacketCount);
+                int completeNumber = GlobalVariableInfor.GetCompleteNumber();
+                PlayerPrefs.SetInt(GlobalVariableInfor.CompleteNumberKey, ++completeNumber);
 		        
 		}
 	}

@@ -43,11 +43,11 @@ public class SocialManager : MonoBehaviour
 
     private IEnumerator ShareImageAndText()
     {
-        string screentshotPath = Path.Combine(Application.persistentDataPath, screenshotFileName);
+        string screenshotPath = Path.Combine(Application.persistentDataPath, screenshotFileName);
         // Removed up front so a failed capture cannot leave an older screenshot to be shared.
-        if (File.Exists(screentshotPath))
+        if (File.Exists(screenshotPath))
         {
-            File.Delete(screentshotPath);
+            File.Delete(screenshotPath);
         }
 
         // ReadPixels must run after rendering finishes, otherwise the frame buffer may be
@@ -58,12 +58,12 @@ public class SocialManager : MonoBehaviour
 
         screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         screenTexture.Apply();
-        File.WriteAllBytes(screentshotPath, screenTexture.EncodeToPNG());
+        File.WriteAllBytes(screenshotPath, screenTexture.EncodeToPNG());
         Destroy(screenTexture);
 
         string shareText = "Beat my score! #Up9";
 
         NativeShare.Share("Beat my score! #Up9 https://play.google.com/store/apps/details?id=" + Application.identifier,
-            screentshotPath, shareText, "", "text/html", false, "Select sharing app");
+            screenshotPath, shareText, "", "text/html", false, "Select sharing app");
     }
 }

@@ -121,13 +121,13 @@ public class TipController : MonoBehaviour
     }
 
     //Method of setting objects to right position according to scaling
-    private Vector3 GetScreenPosition(Vector3 worldGameObject, Canvas canvas)
+    private Vector3 GetScreenPosition(Vector3 worldPosition, Canvas canvas)
     {
         float canvasWidth = canvas.GetComponent<RectTransform>().sizeDelta.x;
         float canvasHeight = canvas.GetComponent<RectTransform>().sizeDelta.y;
 
-        float xPos = Camera.main.WorldToScreenPoint(worldGameObject).x / Screen.width;
-        float yPos = Camera.main.WorldToScreenPoint(worldGameObject).y / Screen.height;
+        float xPos = Camera.main.WorldToScreenPoint(worldPosition).x / Screen.width;
+        float yPos = Camera.main.WorldToScreenPoint(worldPosition).y / Screen.height;
 
         // Maps the screen fraction onto a canvas centred on its middle, then adds a fixed upward
         // shift. Example: on a 1080-wide canvas, x = 0.25 gives 270 - 540 = -270.
@@ -207,7 +207,7 @@ public class TipController : MonoBehaviour
 
             if (Input.GetMouseButtonUp(0))
             {
-                StartCoroutine(IsSuccesTip1());
+                StartCoroutine(IsSuccessTip1());
             }
         }
 
@@ -282,7 +282,7 @@ public class TipController : MonoBehaviour
     /// Waits briefly, then checks the first tagged group. If it is moving up or to its target, the
     /// drop counts.
     /// </summary>
-    System.Collections.IEnumerator IsSuccesTip1()
+    System.Collections.IEnumerator IsSuccessTip1()
     {
         yield return new WaitForSeconds(0.02f);
         if (GameObject.FindGameObjectsWithTag("HexGroup")[0].GetComponent<HexGroup>().Action == HexGroup.Actions.Up || GameObject.FindGameObjectsWithTag("HexGroup")[0].GetComponent<HexGroup>().Action == HexGroup.Actions.ToTarget)

@@ -183,11 +183,11 @@ public class TrashController : MonoBehaviour {
         List<HexGridPos> nearestHexs = null;
         HexGridManager.PatternAndColumn firstDropPosition = null;
 
-        List<GameObject> avialableHexGroups = hexGridManager.GetAvialableHexGroups();
-        if (avialableHexGroups.Count > 0)
+        List<GameObject> availableHexGroups = hexGridManager.GetAvialableHexGroups();
+        if (availableHexGroups.Count > 0)
         {
             GameObject nextHexGroup;
-            nextHexGroup = avialableHexGroups[Random.Range(0, avialableHexGroups.Count)];
+            nextHexGroup = availableHexGroups[Random.Range(0, availableHexGroups.Count)];
             firstDropPosition = hexGridManager.GetAvialableSpacePosition(nextHexGroup);
             if (firstDropPosition != null)
             {
@@ -220,14 +220,14 @@ public class TrashController : MonoBehaviour {
                 }
             }
 
-            CostumHexNumber(matchNumber, tmpNextHexGroup, nearestHexs);
+            CustomHexNumber(matchNumber, tmpNextHexGroup, nearestHexs);
 
         }
         return tmpNextHexGroup;
 
     }
 
-    void CostumHexNumber(int matchedNumber, GameObject tmpNextHexGroup, List<HexGridPos> nearestHexs) {
+    void CustomHexNumber(int matchedNumber, GameObject tmpNextHexGroup, List<HexGridPos> nearestHexs) {
 
         // With no match and no neighbours the group keeps its prefab contents. Otherwise each slot
         // gets a hex of the chosen number, with prefab index number - 1.
@@ -239,28 +239,28 @@ public class TrashController : MonoBehaviour {
             else
                 color = hexGridManager.hexGrid[nearestHexs[0].x, nearestHexs[0].y].GetComponent<Hex>().HexNumber;
 
-            GameObject obj1 = Instantiate(hexGridManager.hexPrefabs[
+            GameObject hexInSlot1 = Instantiate(hexGridManager.hexPrefabs[
                 color - 1], tmpNextHexGroup.transform.GetChild(0).GetChild(1).transform);
-            obj1.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(1).transform);
-            obj1.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
-            GameObject obj2 = Instantiate(hexGridManager.hexPrefabs[
+            hexInSlot1.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(1).transform);
+            hexInSlot1.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
+            GameObject hexInSlot0 = Instantiate(hexGridManager.hexPrefabs[
             color - 1], tmpNextHexGroup.transform.GetChild(0).GetChild(0).transform);
-            obj2.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(0).transform);
+            hexInSlot0.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(0).transform);
             // When a matched number exists, the second slot's number is left unchanged.
             if (matchedNumber == -1)
-                obj2.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
+                hexInSlot0.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
 
-            GameObject obj3 = Instantiate(hexGridManager.hexPrefabs[
+            GameObject hexInSlot2 = Instantiate(hexGridManager.hexPrefabs[
             color - 1], tmpNextHexGroup.transform.GetChild(0).GetChild(2).transform);
-            obj3.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(2).transform);
-            obj3.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
+            hexInSlot2.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(2).transform);
+            hexInSlot2.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
             // Only this four-hex group has a fourth slot to fill.
             if (tmpNextHexGroup.name == "HexGroup4(Clone)")
             {
-                GameObject obj4 = Instantiate(hexGridManager.hexPrefabs[
+                GameObject hexInSlot3 = Instantiate(hexGridManager.hexPrefabs[
                 color - 1], tmpNextHexGroup.transform.GetChild(0).GetChild(3).transform);
-                obj4.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(3).transform);
-                obj4.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
+                hexInSlot3.transform.SetParent(tmpNextHexGroup.transform.GetChild(0).GetChild(3).transform);
+                hexInSlot3.transform.parent.gameObject.GetComponent<Hex>().HexNumber = color;
             }
         }
 

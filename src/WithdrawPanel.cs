@@ -26,7 +26,7 @@ public class WithdrawPanel : MonoBehaviour {
     [SerializeField]
     private Text m_TipsText;
 
-    private float m_HavsMoney;          //拥有余额
+    private float m_HaveMoney;          //拥有余额
 
 
     // Use this for initialization
@@ -72,17 +72,17 @@ public class WithdrawPanel : MonoBehaviour {
     private void Update () {
 
         //实时更新余额
-        m_HavsMoney = GlobalVariableInfor.GetMoneyOrPercentOfRedPacket(GlobalVariableInfor.P_HaveMoney);
+        m_HaveMoney = GlobalVariableInfor.GetMoneyOrPercentOfRedPacket(GlobalVariableInfor.P_HaveMoney);
 
         // "f2" always shows two decimals, e.g. 12.5 becomes "12.50 元".
-        m_BalanceText.text = m_HavsMoney.ToString("f2") + " 元";
+        m_BalanceText.text = m_HaveMoney.ToString("f2") + " 元";
     }
 
     //提现按钮
     private void WithdrawOnClick()
     {
         // Only the shortfall case is handled here; an equal balance passes the check.
-        if (GlobalVariableInfor.WithdrawTargetMoney > m_HavsMoney)
+        if (GlobalVariableInfor.WithdrawTargetMoney > m_HaveMoney)
         {
             Debug.Log("余额不足");
             StartCoroutine(ShowTips("余额不足"));
