@@ -90,7 +90,6 @@ public class DailyBonusManager : MonoBehaviour
     {
         // Disabled until the ad callback returns, so a second request cannot start meanwhile.
         doubleRVButton.interactable = false;
-        var gameSetting = PublishingService.Instance;
 
         MonoSingletonBase<ADInterface>.Instance.SendADVideoEvent(
             ADType.RewardVideoAD,

@@ -17,8 +17,7 @@ public class DailyDate : MonoBehaviour
         // calendar days. For example, last 3/01 and now 3/02 00:10 gives 1.
         today = DateTime.ParseExact(today.ToString("M/dd/yyyy", CultureInfo.InvariantCulture), "M/dd/yyyy", CultureInfo.InvariantCulture);
 
-        TimeSpan t = today - GetLastPlayedDate();
-        return t.Days;
+        return (today - GetLastPlayedDate()).Days;
     }
 
     public void SetDate()

@@ -25,7 +25,7 @@ public class HexBomb : MonoBehaviour
     {
         float t = 0;
         Vector3 startScale = transform.localScale;
-        transform.transform.GetComponent<SpriteRenderer>().sortingOrder = 1;
+        transform.GetComponent<SpriteRenderer>().sortingOrder = 1;
         while (t < 1)
         {
             // Rate 10 per second gives a scale-in of about 0.1 s.

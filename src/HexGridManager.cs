@@ -185,11 +185,10 @@ public class HexGridManager : MonoBehaviour {
 		}
 
 		Destroy(nextHexGroup);
-		var temp = PlayerPrefs.GetString(PrefsHexGroupString);
-		var temp2 = temp.Split(',');
+		var savedGroupNumbers = PlayerPrefs.GetString(PrefsHexGroupString).Split(',');
 		// A saved group of up to three numbers rebuilds the first prefab, anything longer the
 		// second.
-		GameObject restoredHexGroup = temp2.Length <= 3 ? Instantiate(hexGroupPrefabs[0]) : Instantiate(hexGroupPrefabs[1]);
+		GameObject restoredHexGroup = savedGroupNumbers.Length <= 3 ? Instantiate(hexGroupPrefabs[0]) : Instantiate(hexGroupPrefabs[1]);
 		restoredHexGroup.transform.SetParent(transform);
 		// Spawn must run before the numbers are written, because it makes the new group
 		// nextHexGroup and the loop below reads from it.

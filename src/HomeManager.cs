@@ -134,7 +134,6 @@ public class HomeManager : MonoBehaviour
     {
         // Disabled until the ad callback returns, so taps cannot stack.
         coinRVButton.interactable = false;
-        var service = PublishingService.Instance;
 
         ADInterface.Instance.SendADVideoEvent(ADType.RewardVideoAD, ADSpot.AddCoin, AddCoinCallBack);
     }

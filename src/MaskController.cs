@@ -158,14 +158,14 @@ public class MaskController : MonoBehaviour
         {
             // Float Random.Range includes both ends. The int ranges exclude the maximum:
             // totalCountByBonus is 10 to 19, wait is 1 to 3 and todayInit is 97 to 99.
-            double yesterdayIncomeByAd = UnityEngine.Random.Range(10000f, 20000f);
-            double historyIncome = UnityEngine.Random.Range(50000f, 80000f);
+            float yesterdayIncomeByAd = UnityEngine.Random.Range(10000f, 20000f);
+            float historyIncome = UnityEngine.Random.Range(50000f, 80000f);
 
-            PlayerPrefs.SetFloat(GlobalVariableInfor.YesterdayIncomeAdKey, (float)yesterdayIncomeByAd);
-            PlayerPrefs.SetFloat(GlobalVariableInfor.HistoryIncomeKey, (float)historyIncome);
+            PlayerPrefs.SetFloat(GlobalVariableInfor.YesterdayIncomeAdKey, yesterdayIncomeByAd);
+            PlayerPrefs.SetFloat(GlobalVariableInfor.HistoryIncomeKey, historyIncome);
 
-            double yesterdayIncomeByBonus = UnityEngine.Random.Range(100f, 300f);
-            PlayerPrefs.SetFloat(GlobalVariableInfor.YesterdayIncomeByBonusKey, (float)yesterdayIncomeByBonus);
+            float yesterdayIncomeByBonus = UnityEngine.Random.Range(100f, 300f);
+            PlayerPrefs.SetFloat(GlobalVariableInfor.YesterdayIncomeByBonusKey, yesterdayIncomeByBonus);
             int totalCountByBonus = UnityEngine.Random.Range(10, 20);
             int wait = UnityEngine.Random.Range(1, 4);
             int todayInit = 100 - wait;

@@ -34,7 +34,6 @@ public class Shop : MonoBehaviour {
         // Disabled until the video callback runs, which blocks a second request while one is
         // pending.
         coinPack0Button.interactable = false;
-	    PublishingService publish = PublishingService.Instance;
 	    MonoSingletonBase<ADInterface>.Instance.SendADVideoEvent(ADType.RewardVideoAD,ADSpot.AddCoin,
 	        AddCoinCallBack);
     }

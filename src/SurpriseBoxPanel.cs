@@ -56,7 +56,6 @@ public class SurpriseBoxPanel : MonoBehaviour
     {
         // Blocks repeat taps until the ad callback runs.
         rVideoButton.interactable = false;
-        PublishingService publishingService = PublishingService.Instance;
 
         MonoSingletonBase<ADInterface>.Instance.SendADVideoEvent(ADType.RewardVideoAD, ADSpot.WinAPrize, WinAPrizeCallBack);
     }

@@ -57,9 +57,7 @@ public class TrashController : MonoBehaviour {
 	}
 
     private void RefreshTrashPosition() {
-        float x2 = Camera.main.ScreenToWorldPoint(GetComponent<RectTransform>().transform.position).x;
-        Vector2 trashButtonPos = Camera.main.ScreenToWorldPoint(GetComponent<RectTransform>().transform.position);
-        trashPosition = new Vector2(x2, trashButtonPos.y);
+        trashPosition = Camera.main.ScreenToWorldPoint(GetComponent<RectTransform>().transform.position);
     }
 
     void OnEnable() {
@@ -111,7 +109,6 @@ public class TrashController : MonoBehaviour {
         }
         else {
             if (TrashForRV) {
-                var ps = PublishingService.Instance;
                 MonoSingletonBase<ADInterface>.Instance.SendADVideoEvent(ADType.RewardVideoAD, ADSpot.AddOnceProp, AddOnceTrashCallBack);
             }
             else {

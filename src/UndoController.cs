@@ -273,7 +273,6 @@ public class UndoController : MonoBehaviour
 
         // Stays disabled until the ad callback runs, so a second tap cannot request another video.
         undoButton.interactable = false;
-        var service=PublishingService.Instance;
         MonoSingletonBase<ADInterface>.Instance.SendADVideoEvent(ADType.RewardVideoAD, ADSpot.AddOnceProp, AddOnceUndoCallBack);
 
     }
